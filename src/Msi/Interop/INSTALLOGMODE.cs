@@ -1,0 +1,27 @@
+namespace Siemens.Automation.Setup.Core.Msi.Interop {
+    /// <summary>
+    /// Several names share a value (0x400, 0x1000, 0x2000, 0x4000), so converting a value back to a
+    /// name may give either alias.
+    /// </summary>
+    public enum INSTALLOGMODE : uint {
+        INSTALLLOGMODE_ACTIONDATA = 0x200,
+        INSTALLLOGMODE_ACTIONSTART = 0x100,
+        INSTALLLOGMODE_COMMONDATA = 0x800,
+        INSTALLLOGMODE_ERROR = 2,
+        INSTALLLOGMODE_EXTRADEBUG = 0x2000,
+        INSTALLLOGMODE_FATALEXIT = 1,
+        INSTALLLOGMODE_FILESINUSE = 0x20,
+        INSTALLLOGMODE_INFO = 0x10,
+        INSTALLLOGMODE_INITIALIZE = 0x1000,
+        INSTALLLOGMODE_LOGONLYONERROR = 0x4000,
+        INSTALLLOGMODE_OUTOFDISKSPACE = 0x80,
+        INSTALLLOGMODE_PROGRESS = 0x400,
+        INSTALLLOGMODE_PROPERTYDUMP = 0x400,
+        INSTALLLOGMODE_RESOLVESOURCE = 0x40,
+        INSTALLLOGMODE_SHOWDIALOG = 0x4000,
+        INSTALLLOGMODE_TERMINATE = 0x2000,
+        INSTALLLOGMODE_USER = 8,
+        INSTALLLOGMODE_VERBOSE = 0x1000,
+        INSTALLLOGMODE_WARNING = 4
+    }
+}
