@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Reflection;
+using Siemens.Automation.Setup.Core.Tools;
 
 namespace Siemens.Automation.Setup.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Siemens.Core.Resources;
 using Siemens.Automation.Setup.Core.Tools;
 
 namespace Siemens.Automation.Setup.Core.Param

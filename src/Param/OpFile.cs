@@ -72,7 +72,7 @@ namespace Siemens.Automation.Setup.Core.Param
                     // Resolves a relative path against the current working directory before
                     // writing. GetFullPath can throw on malformed paths, which is why it sits
                     // inside the try.
-                    opFilePath = Path.GetFullPath(opFilePath);
+                    opFilePath = System.IO.Path.GetFullPath(opFilePath);
                     success = base.WriteFile(opFilePath);
                 }
                 catch (System.Exception ex)

@@ -322,7 +322,7 @@ namespace Siemens.Automation.Setup.Core.Param
                 /// PackageCode has the value 0, the same as Empty, while 10 is unused. EnumClass
                 /// lookups by value cannot tell these two apart.
                 /// </summary>
-                public static readonly VersionIni.Definition.Identification PackageCode = new VersionIni.Definition.Identification(0, "PackageCode");
+                public static readonly VersionIni.Definition.Identification PackageCode = new VersionIni.Definition.Identification(10, "PackageCode");
                 public static readonly VersionIni.Definition.Identification LogFileName = new VersionIni.Definition.Identification(11, "LogFileName");
                 /// <summary>
                 /// The member name MsiFile maps to the key "MSIFILE". IsSiemensVersionIni depends

@@ -263,4 +263,17 @@ namespace Siemens.Automation.Setup.Core.Data.Annotations {
             this.ValidValues = values;
         }
     }
+
+    /// <summary>
+    /// Names the format in which a property's value is written, such as a CVersion property name.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public class FormatStringAttribute : Attribute {
+
+        public String FormatString { get; private set; }
+
+        public FormatStringAttribute(String formatString) {
+            this.FormatString = formatString;
+        }
+    }
 }

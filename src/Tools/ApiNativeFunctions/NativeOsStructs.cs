@@ -114,5 +114,13 @@ namespace Siemens.Automation.Setup.Core.Tools.ApiNativeFunctions
         PROCESSOR_ARCHITECTURE_UNKNOWN = 0xFFFF
     }
 
+    /// <summary>
+    /// The 16-bit suite mask of OSVERSIONINFOEX; its flags are not read here.
+    /// </summary>
+    [System.Flags]
+    public enum SuitMask : ushort
+    {
+    }
+
     #endregion
 }

@@ -1,0 +1,45 @@
+using System;
+using System.ComponentModel;
+
+namespace Siemens.Automation.Setup.Core
+{
+    public enum OperationProgressEventType
+    {
+        Message,
+        Tick,
+        ActionStart
+    }
+
+    /// <summary>
+    /// A progress report of an operation: a message, the progress (-1 when it carries none) and
+    /// the kind of report.
+    /// </summary>
+    public class OperationProgressEventArgs<T> : EventArgs
+    {
+        public OperationProgressEventArgs(string message, int progress, T eventType)
+        {
+            Message = message;
+            Progress = progress;
+            EventType = eventType;
+        }
+
+        public string Message { get; private set; }
+        public int Progress { get; private set; }
+        public T EventType { get; private set; }
+    }
+
+    /// <summary>
+    /// The outcome of an operation: its result, the error that ended it, and whether it was
+    /// cancelled.
+    /// </summary>
+    public class OperationCompletedEventArgs<T> : AsyncCompletedEventArgs
+    {
+        public OperationCompletedEventArgs(T result, Exception error, bool cancelled)
+            : base(error, cancelled, null)
+        {
+            Result = result;
+        }
+
+        public T Result { get; private set; }
+    }
+}
