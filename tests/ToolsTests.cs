@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Microsoft.Win32;
+using Siemens.Automation.Setup.Core.Tools;
+using Siemens.Automation.Setup.Core.Tools.ApiNativeFunctions;
+using Xunit;
+
+public class ToolsTests
+{
+    [Fact]
+    public void RefreshListsTheRunningProcesses()
+    {
+        using (var dir = new TempDir())
+        using (var sleeper = new NamedSleeper(dir, 30))
+        {
+            var list = new RunningProcessList();
+            list.Refresh();
+            RunningProcess found = list[sleeper.Process.Id.ToString()];
+            Assert.NotNull(found);
+            Assert.Equal(sleeper.Name, found.ProcessName);
+            Assert.Equal(sleeper.Process.Id, found.ProcessId);
+            Assert.True(list.Contains(Process.GetCurrentProcess().Id.ToString()));
+        }
+    }
+
+    [Fact]
+    public void ChecksPathsAndFileNames()
+    {
+        string reason;
+        Assert.True(PathTools.IsValidLocalPath("/tmp/a/b/", out reason));
+        Assert.Null(reason);
+        Assert.False(PathTools.IsValidLocalPath("a//b", out reason));
+        Assert.Equal("Contains duplicated path separator", reason);
+        Assert.False(PathTools.IsValidLocalPath("/", out reason));
+        Assert.Equal("Empty path", reason);
+        Assert.False(PathTools.IsValidLocalPath("CD:/x", out reason));
+        Assert.Equal("DriveLetter is either too long or of wrong format", reason);
+        Assert.False(PathTools.IsValidLocalPath("Q:/x", out reason));
+        Assert.Equal("Non existent, not ready or not local drive", reason);
+        Assert.False(PathTools.IsValidFileName("a\0b", out reason));
+        Assert.Equal("Contains invalid character: 0 '\0'", reason);
+        Assert.False(PathTools.IsValidFileName(null));
+        Assert.False(PathTools.IsLocalDrive("Q:\\"));
+    }
+
+    [Fact]
+    public void SplitsRegistryPaths()
+    {
+        Assert.Same(Registry.LocalMachine, RegistryEx.GetRoot("\\HKEY_LOCAL_MACHINE\\Software\\X"));
+        Assert.True(RegistryEx.IsRooted("hkey_current_user\\Software"));
+        Assert.False(RegistryEx.IsRooted("Software\\X"));
+        Assert.Null(RegistryEx.GetRoot(null));
+        Assert.Equal("Software\\X", RegistryEx.GetRelativePath("\\HKEY_USERS\\Software\\X"));
+        Assert.Equal("Software\\X", RegistryEx.GetRelativePath("Software\\X"));
+        Assert.Same(Registry.ClassesRoot, RegistryEx.GetRootKey(RegistryEx.MsiRootKey.HKCR));
+        Assert.Same(Registry.LocalMachine, RegistryEx.GetRootKey(42));
+        Assert.Equal("HKEY_USERS", RegistryEx.GetRootKeyName(RegistryEx.MsiRootKey.HKU));
+        Assert.Equal("Software\\Siemens\\AUTSW", RegistryEx.GetKnownSiemensKey(RegistryEx.KnownSiemensKeys.AUTSW));
+    }
+
+    [Fact]
+    public void DescribesTheOperatingSystem()
+    {
+        Assert.Equal("Ultimate Edition N", OsNativeFunc.GetProductInfoDescription(ProductInfo.PRODUCT_ULTIMATE_N));
+        Assert.Equal("", OsNativeFunc.GetProductInfoDescription(ProductInfo.PRODUCT_ENTERPRISE_S));
+        Assert.Equal("Unknown product", OsNativeFunc.GetProductInfoDescription((ProductInfo)0x7777));
+        Assert.Equal(Environment.OSVersion.VersionString, OsNativeFunc.GetOSFriendlyName());
+    }
+}
