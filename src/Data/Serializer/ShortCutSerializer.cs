@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Siemens.Automation.Setup.Core.Data.Annotations;
-using Siemens.Automation.Setup.Core.Defs;
 using Siemens.Automation.Setup.Core.Param;
-using Siemens.Automation.Setup.Core.Specialized;
 using Siemens.Automation.Setup.Core.Tools;
 
 namespace Siemens.Automation.Setup.Core.Data.Serializer
