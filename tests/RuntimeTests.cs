@@ -10,13 +10,13 @@ using Xunit;
 
 /// <summary>
 /// Starts a copy of sleep under a name of its own, so that no other process on the machine
-/// matches it.
+/// matches it. Mono drops the ".exe" of the name from the process name, not from the module's.
 /// </summary>
 public sealed class NamedSleeper : IDisposable
 {
     public NamedSleeper(TempDir dir, int seconds)
     {
-        Name = "sl" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Name = "sl" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".exe";
         FullPath = Path.Combine(dir.Path, Name);
         File.Copy("/bin/sleep", FullPath);
         Process.Start("chmod", "+x " + FullPath).WaitForExit();
@@ -62,6 +62,7 @@ public class InterlockTests
         using (var sleeper = new NamedSleeper(dir, 30))
         {
             Assert.True(new IlProcess(sleeper.Name.ToUpperInvariant(), null).IsLocked());
+            Assert.True(new IlProcess(Path.GetFileNameWithoutExtension(sleeper.Name), null).IsLocked());
             sleeper.Dispose();
             Assert.False(new IlProcess(sleeper.Name, "t").IsLocked());
         }

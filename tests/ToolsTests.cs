@@ -18,9 +18,65 @@ public class ToolsTests
             list.Refresh();
             RunningProcess found = list[sleeper.Process.Id.ToString()];
             Assert.NotNull(found);
-            Assert.Equal(sleeper.Name, found.ProcessName);
+            Assert.Equal(Path.GetFileNameWithoutExtension(sleeper.Name), found.ProcessName);
             Assert.Equal(sleeper.Process.Id, found.ProcessId);
+            Assert.Equal(sleeper.FullPath, found.MainModulePath);
+            Assert.Equal(sleeper.Name, found.MainModuleName);
             Assert.True(list.Contains(Process.GetCurrentProcess().Id.ToString()));
+        }
+    }
+
+    [Fact]
+    public void ReadsThePlatformOfThisMachine()
+    {
+        var expected = Environment.Is64BitOperatingSystem ? ProcessorArchitecture.PROCESSOR_ARCHITECTURE_AMD64 : ProcessorArchitecture.PROCESSOR_ARCHITECTURE_INTEL;
+        Assert.Equal(expected, OsNativeFunc.GetPlatform());
+        RegistryEx.Is64Mode = false;
+        RegistryEx.Is64Mode = true;
+        Assert.Equal(Environment.Is64BitOperatingSystem, RegistryEx.Is64Mode);
+        RegistryEx.Is64Mode = false;
+    }
+
+    class Controller : WindowsController
+    {
+        public static bool Entry(string library, string method) { return CheckEntryPoint(library, method); }
+    }
+
+    [Fact]
+    public void PowerRequestsReachTheSystem()
+    {
+        using (var dir = new TempDir())
+        {
+            string record = Path.Combine(dir.Path, "power.log");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("SETUPCORE_POWER_LOG", record);
+            Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + ":" + path);
+            try
+            {
+                WindowsController.ExitWindows(RestartOptions.LogOff, false);
+                WindowsController.ExitWindows(RestartOptions.ShutDown, true);
+                WindowsController.ExitWindows(RestartOptions.Reboot, false);
+                WindowsController.ExitWindows(RestartOptions.PowerOff, true);
+                WindowsController.ExitWindows(RestartOptions.Suspend, false);
+                WindowsController.ExitWindows(RestartOptions.Hibernate, true);
+                var refused = Assert.Throws<PrivilegeException>(() => WindowsController.ExitWindows((RestartOptions)0x1000, false));
+                Assert.Equal("Invalid argument", refused.Message);
+                WindowsController.CallShutdown("/s /t 0");
+                for (int i = 0; i < 100 && File.ReadAllLines(record).Length < 7; i++) System.Threading.Thread.Sleep(50);
+
+                Assert.Equal(new[] {
+                    "ExitWindowsEx flags=0x0", "ExitWindowsEx flags=0x5", "ExitWindowsEx flags=0x2", "ExitWindowsEx flags=0xc",
+                    "SetSuspendState hibernate=0 force=0 disableWakeEvent=0", "SetSuspendState hibernate=1 force=1 disableWakeEvent=0",
+                    "shutdown.exe /s /t 0" }, File.ReadAllLines(record));
+                Assert.True(Controller.Entry("POWRPROF.DLL", "SetSuspendState"));
+                Assert.False(Controller.Entry("powrprof.dll", "NoSuchFunction"));
+                Assert.False(Controller.Entry("advapi32.dll", "AdjustTokenPrivileges"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("SETUPCORE_POWER_LOG", null);
+            }
         }
     }
 
