@@ -145,6 +145,8 @@ public class ExeWorkerTests
         {
             Assert.Equal(3, Run(worker, progress));
         }
+        // Progress is posted to the thread pool, so its last reports may arrive after Completed.
+        for (int i = 0; i < 100 && progress.Count < 3; i++) Thread.Sleep(50);
         lock (progress)
         {
             Assert.Contains(progress, p => p.Message == "Executing: /bin/sh -c \"exit 3\"; WaitForApp: ");

@@ -26,6 +26,35 @@ public sealed class TempDir : IDisposable
         return path;
     }
 
+    /// <summary>
+    /// Makes an installer package with msibuild from SQL statements, each a -q argument.
+    /// </summary>
+    public string Msi(string name, params string[] queries)
+    {
+        string path = System.IO.Path.Combine(Path, name);
+        var arguments = new System.Text.StringBuilder("\"" + path + "\"");
+        foreach (string query in queries)
+            arguments.Append(" -q \"").Append(query.Replace("\"", "\\\"")).Append("\"");
+        using (var msibuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("msibuild", arguments.ToString()) { UseShellExecute = false }))
+        {
+            msibuild.WaitForExit();
+            Assert.Equal(0, msibuild.ExitCode);
+        }
+        return path;
+    }
+
+    /// <summary>
+    /// A package whose Property table holds the given name and value pairs.
+    /// </summary>
+    public string Package(string name, params string[] properties)
+    {
+        var queries = new System.Collections.Generic.List<string> {
+            "CREATE TABLE `Property` (`Property` CHAR(72) NOT NULL, `Value` LONGCHAR NOT NULL PRIMARY KEY `Property`)" };
+        for (int i = 0; i < properties.Length; i += 2)
+            queries.Add("INSERT INTO `Property` (`Property`, `Value`) VALUES ('" + properties[i] + "', '" + properties[i + 1] + "')");
+        return Msi(name, queries.ToArray());
+    }
+
     public void Dispose()
     {
         Directory.Delete(Path, true);

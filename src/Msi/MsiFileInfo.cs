@@ -108,6 +108,17 @@ namespace Siemens.Automation.Setup.Core.Msi
             }
         }
 
+        /// <summary>
+        /// The kinds of installer file that Init tells apart.
+        /// </summary>
+        public enum UnitType
+        {
+            Foreign,
+            ClassicComponent,
+            ClassicProduct,
+            Plus
+        }
+
         #region private fields
 
         private Dictionary<string, string> m_Properties;

@@ -25,7 +25,7 @@ namespace Siemens.Automation.Setup.Core.Msi
 		/// <param name="prop">Identifies the product information requested.</param>
 		/// <param name="propertyValue">Buffer that is filled with the requested product information.</param>
 		/// <returns>The return value is ERROR_SUCCESS if the function succeeds or one of the errors.</returns>
-		public static MSIERROR GetProductInfo(MsiGuid productId, InstallProperty prop, out String propertyValue)
+		public static MSIERROR GetProductInfo(MsiGuid productId, INSTALLPROPERTY prop, out String propertyValue)
 		{
 			// An empty GUID is rejected the same way as null, so both raise ArgumentNullException.
 			if ((productId == null) || (productId.GetGuid() == Guid.Empty))

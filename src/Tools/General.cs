@@ -19,32 +19,37 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// </summary>
         public static T ConvertString<T>(string text, T defaultValue, out string message)
         {
+            return (T)ConvertString(typeof(T), text, defaultValue, out message);
+        }
+
+        /// <summary>
+        /// ConvertString for a type known only at run time, such as a property's.
+        /// </summary>
+        internal static object ConvertString(Type type, string text, object defaultValue, out string message)
+        {
             message = null;
             if (string.IsNullOrEmpty(text))
             {
                 return defaultValue;
             }
-            Type type = typeof(T);
+            type = Nullable.GetUnderlyingType(type) ?? type;
             try
             {
-                object value;
                 if (type == typeof(string))
-                    value = text;
-                else if (type.IsEnum)
-                    value = Enum.Parse(type, text.Trim(), true);
-                else if (type == typeof(Guid))
-                    value = new Guid(text.Trim());
-                else if (type == typeof(MsiGuid))
-                    value = new MsiGuid(text.Trim());
-                else if (type == typeof(CVersion))
+                    return text;
+                if (type.IsEnum)
+                    return Enum.Parse(type, text.Trim(), true);
+                if (type == typeof(Guid))
+                    return new Guid(text.Trim());
+                if (type == typeof(MsiGuid))
+                    return new MsiGuid(text.Trim());
+                if (type == typeof(CVersion))
                 {
                     if (!CVersion.IsValidVersionString(text))
                         throw new FormatException("The text is no version string.");
-                    value = new CVersion(text.Trim());
+                    return new CVersion(text.Trim());
                 }
-                else
-                    value = Convert.ChangeType(text.Trim(), type, CultureInfo.InvariantCulture);
-                return (T)value;
+                return Convert.ChangeType(text.Trim(), type, CultureInfo.InvariantCulture);
             }
             catch (Exception ex)
             {

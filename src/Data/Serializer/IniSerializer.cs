@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using Siemens.Automation.Setup.Core.Data.Annotations;
 using Siemens.Automation.Setup.Core.Param;
@@ -13,9 +12,6 @@ namespace Siemens.Automation.Setup.Core.Data.Serializer
     /// </summary>
     public abstract class IniSerializer
     {
-        private static readonly MethodInfo s_ConvertString = typeof(General).GetMethods()
-            .First(m => m.Name == "ConvertString" && m.GetParameters().Length == 2);
-
         /// <summary>
         /// False when the file cannot be loaded or nothing was read from it.
         /// </summary>
@@ -46,9 +42,8 @@ namespace Siemens.Automation.Setup.Core.Data.Serializer
                 {
                     continue;
                 }
-                object value = s_ConvertString.MakeGenericMethod(property.PropertyType)
-                    .Invoke(null, new object[] { text, property.GetValue(data, null) });
-                property.SetValue(data, value, null);
+                string message;
+                property.SetValue(data, General.ConvertString(property.PropertyType, text, property.GetValue(data, null), out message), null);
             }
         }
     }
