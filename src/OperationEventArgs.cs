@@ -42,4 +42,24 @@ namespace Siemens.Automation.Setup.Core
 
         public T Result { get; private set; }
     }
+
+    /// <summary>
+    /// The result of an operation, and the message of the error that kept it from completing.
+    /// </summary>
+    public class OperationResult<T>
+    {
+        public OperationResult(T result, string errorMessage)
+        {
+            Result = result;
+            ErrorMessage = errorMessage;
+        }
+
+        public T Result { get; private set; }
+        public string ErrorMessage { get; private set; }
+
+        public bool Failed
+        {
+            get { return !string.IsNullOrEmpty(ErrorMessage); }
+        }
+    }
 }

@@ -5,26 +5,7 @@
  * and string results follow Windows Installer's buffer protocol (ERROR_MORE_DATA with the
  * needed length, not counting the terminating null).
  */
-#include <errno.h>
-#include <stdint.h>
-#include <stdio.h>
-#include <string.h>
-#include <glib.h>
-#include <libmsi.h>
-
-#define ERROR_SUCCESS 0
-#define ERROR_FILE_NOT_FOUND 2
-#define ERROR_INVALID_HANDLE 6
-#define ERROR_INVALID_PARAMETER 87
-#define ERROR_OPEN_FAILED 110
-#define ERROR_MORE_DATA 234
-#define ERROR_NO_MORE_ITEMS 259
-#define ERROR_BAD_QUERY_SYNTAX 1615
-#define ERROR_INSTALL_PACKAGE_OPEN_FAILED 1619
-#define ERROR_FUNCTION_FAILED 1627
-
-typedef uintptr_t MSIHANDLE;
-typedef gunichar2 wchar;
+#include "msi.h"
 
 enum kind { FREE, DATABASE, VIEW, RECORD, SESSION };
 
@@ -37,7 +18,7 @@ struct handle {
 static GMutex lock;
 static GArray *handles;
 
-static MSIHANDLE new_handle(enum kind kind, gpointer object, GHashTable *properties)
+MSIHANDLE new_handle(enum kind kind, gpointer object, GHashTable *properties)
 {
     struct handle h = { kind, object, properties };
     guint i;
@@ -71,13 +52,13 @@ static gpointer get_object(MSIHANDLE h, enum kind kind)
     return get_handle(h, kind).object;
 }
 
-static char *to_utf8(const wchar *text)
+char *to_utf8(const wchar *text)
 {
     return text ? g_utf16_to_utf8(text, -1, NULL, NULL, NULL) : NULL;
 }
 
 /* Copies value into buffer, whose size in characters *size gives; *size gets the length. */
-static unsigned copy_out(const char *value, wchar *buffer, uint32_t *size)
+unsigned copy_out(const char *value, wchar *buffer, uint32_t *size)
 {
     glong length = 0;
     wchar *text = g_utf8_to_utf16(value ? value : "", -1, NULL, &length, NULL);
@@ -99,7 +80,7 @@ static unsigned copy_out(const char *value, wchar *buffer, uint32_t *size)
     return result;
 }
 
-static unsigned open_database(const wchar *path, guint flags, LibmsiDatabase **db)
+unsigned open_database(const wchar *path, guint flags, LibmsiDatabase **db)
 {
     char *file = to_utf8(path);
     GError *error = NULL;
@@ -281,21 +262,40 @@ unsigned MsiGetFileHashW(const wchar *path, unsigned options, MSIFILEHASHINFO *h
     return ERROR_SUCCESS;
 }
 
-/* Reads the rows of a two-column query into a table of strings. */
-static GHashTable *read_pairs(LibmsiDatabase *db, const char *sql)
+/* The rows of a query, each a NULL-terminated array of its fields as text. */
+GPtrArray *read_rows(LibmsiDatabase *db, const char *sql)
 {
-    GHashTable *pairs = g_hash_table_new_full(g_str_hash, g_str_equal, g_free, g_free);
+    GPtrArray *rows = g_ptr_array_new_with_free_func((GDestroyNotify)g_strfreev);
     LibmsiQuery *q = libmsi_query_new(db, sql, NULL);
     LibmsiRecord *rec;
+    guint i, count;
     if (q == NULL)
-        return pairs;
+        return rows;
     if (libmsi_query_execute(q, NULL, NULL))
         while ((rec = libmsi_query_fetch(q, NULL)) != NULL) {
-            g_hash_table_insert(pairs, libmsi_record_get_string(rec, 1), libmsi_record_get_string(rec, 2));
+            count = libmsi_record_get_field_count(rec);
+            gchar **row = g_new0(gchar *, count + 1);
+            for (i = 0; i < count; i++)
+                row[i] = libmsi_record_is_null(rec, i + 1) ? g_strdup("") : libmsi_record_get_string(rec, i + 1);
+            g_ptr_array_add(rows, row);
             g_object_unref(rec);
         }
     libmsi_query_close(q, NULL);
     g_object_unref(q);
+    return rows;
+}
+
+/* The rows of a two-column query as a table from the first column to the second. */
+GHashTable *read_pairs(LibmsiDatabase *db, const char *sql)
+{
+    GHashTable *pairs = g_hash_table_new_full(g_str_hash, g_str_equal, g_free, g_free);
+    GPtrArray *rows = read_rows(db, sql);
+    guint i;
+    for (i = 0; i < rows->len; i++) {
+        gchar **row = g_ptr_array_index(rows, i);
+        g_hash_table_insert(pairs, g_strdup(row[0]), g_strdup(row[1]));
+    }
+    g_ptr_array_unref(rows);
     return pairs;
 }
 

@@ -108,7 +108,7 @@ public class MsiPackageTests
         {
             var missing = Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => new Database(Path.Combine(dir.Path, "none.msi"), OpenDatabase.ReadOnly));
             Assert.Equal((int)MSIERROR.ERROR_FILE_NOT_FOUND, missing.ErrorCode);
-            var db = new Database(dir.Package("p.msi", "A", "1"), OpenDatabase.ReadOnly);
+            var db = new Database(dir.Package("p.msi", new[] { "A", "1" }), OpenDatabase.ReadOnly);
             try
             {
                 var query = Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => db.OpenExecuteView("SELECT * FROM `NoTable`"));

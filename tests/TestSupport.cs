@@ -44,15 +44,38 @@ public sealed class TempDir : IDisposable
     }
 
     /// <summary>
-    /// A package whose Property table holds the given name and value pairs.
+    /// A package whose Property table holds the given name and value pairs, and whose
+    /// InstallExecuteSequence holds the given actions, if any.
     /// </summary>
-    public string Package(string name, params string[] properties)
+    public string Package(string name, string[] properties, params string[] actions)
     {
         var queries = new System.Collections.Generic.List<string> {
             "CREATE TABLE `Property` (`Property` CHAR(72) NOT NULL, `Value` LONGCHAR NOT NULL PRIMARY KEY `Property`)" };
         for (int i = 0; i < properties.Length; i += 2)
             queries.Add("INSERT INTO `Property` (`Property`, `Value`) VALUES ('" + properties[i] + "', '" + properties[i + 1] + "')");
+        if (actions.Length > 0)
+            queries.Add("CREATE TABLE `InstallExecuteSequence` (`Action` CHAR(72) NOT NULL, `Condition` CHAR(255), `Sequence` INT PRIMARY KEY `Action`)");
+        for (int i = 0; i < actions.Length; i++)
+            queries.Add("INSERT INTO `InstallExecuteSequence` (`Action`, `Sequence`) VALUES ('" + actions[i] + "', " + (1000 - i) + ")");
         return Msi(name, queries.ToArray());
+    }
+
+    public string Package(string name, params string[] properties)
+    {
+        return Package(name, properties, new string[0]);
+    }
+
+    /// <summary>
+    /// Sets a package's summary information: its template and revision number.
+    /// </summary>
+    public void Summary(string path, string template, string revision)
+    {
+        using (var msibuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("msibuild",
+            "\"" + path + "\" -s Patch Tests \"" + template + "\" \"" + revision + "\"") { UseShellExecute = false }))
+        {
+            msibuild.WaitForExit();
+            Assert.Equal(0, msibuild.ExitCode);
+        }
     }
 
     public void Dispose()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Siemens.Automation.Setup.Core.Msi.Interop;
 
 namespace Siemens.Automation.Setup.Core.Tools
 {
@@ -14,6 +15,13 @@ namespace Siemens.Automation.Setup.Core.Tools
 
         private LogFile()
         {
+            MsiLogAttributes = INSTALLOGMODE.INSTALLLOGMODE_FATALEXIT | INSTALLOGMODE.INSTALLLOGMODE_ERROR |
+                INSTALLOGMODE.INSTALLLOGMODE_WARNING | INSTALLOGMODE.INSTALLLOGMODE_USER | INSTALLOGMODE.INSTALLLOGMODE_INFO |
+                INSTALLOGMODE.INSTALLLOGMODE_FILESINUSE | INSTALLOGMODE.INSTALLLOGMODE_RESOLVESOURCE |
+                INSTALLOGMODE.INSTALLLOGMODE_OUTOFDISKSPACE | INSTALLOGMODE.INSTALLLOGMODE_ACTIONSTART |
+                INSTALLOGMODE.INSTALLLOGMODE_ACTIONDATA | INSTALLOGMODE.INSTALLLOGMODE_PROGRESS |
+                INSTALLOGMODE.INSTALLLOGMODE_COMMONDATA | INSTALLOGMODE.INSTALLLOGMODE_INITIALIZE |
+                INSTALLOGMODE.INSTALLLOGMODE_TERMINATE | INSTALLOGMODE.INSTALLLOGMODE_SHOWDIALOG;
         }
 
         public static LogFile GetInstance()
@@ -30,6 +38,16 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// Exceptions are logged with their stack trace and inner exceptions when set.
         /// </summary>
         public bool DetailedExceptions { get; set; }
+
+        /// <summary>
+        /// The message types that an installation writes to its MSI log; by default all of them.
+        /// </summary>
+        public INSTALLOGMODE MsiLogAttributes { get; set; }
+
+        public INSTALLOGMODE GetMsiLogAttributes()
+        {
+            return MsiLogAttributes;
+        }
 
         public int Errors { get; private set; }
 

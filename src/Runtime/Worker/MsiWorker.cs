@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using Siemens.Automation.Setup.Core.Msi.Interop;
+using Siemens.Automation.Setup.Core.Tools;
 
 namespace Siemens.Automation.Setup.Core.Runtime.Worker
 {
