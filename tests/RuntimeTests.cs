@@ -179,7 +179,7 @@ public class ExeWorkerTests
             var worker = new ExeWorker
             {
                 ExePath = "/bin/sh",
-                Arguments = "-c \"'" + sleeper.FullPath + "' 3 & exit 6\"",
+                Arguments = "-c \"'" + sleeper.FullPath + "' 3 & sleep 0.5; exit 6\"",
                 WaitForApplication = ";" + sleeper.Name + ";",
             };
             Assert.Equal(6, Run(worker));
