@@ -7,8 +7,6 @@
  */
 #include "msi.h"
 
-enum kind { FREE, DATABASE, VIEW, RECORD, SESSION };
-
 struct handle {
     enum kind kind;
     gpointer object;          /* LibmsiDatabase, LibmsiQuery or LibmsiRecord */
@@ -47,7 +45,7 @@ static struct handle get_handle(MSIHANDLE h, enum kind kind)
     return result;
 }
 
-static gpointer get_object(MSIHANDLE h, enum kind kind)
+gpointer get_object(MSIHANDLE h, enum kind kind)
 {
     return get_handle(h, kind).object;
 }
@@ -144,6 +142,13 @@ unsigned MsiDatabaseOpenViewW(MSIHANDLE database, const wchar *query, MSIHANDLE 
     if (db == NULL)
         return ERROR_INVALID_HANDLE;
     sql = to_utf8(query);
+    if (sql != NULL && strstr(sql, "<> NULL") != NULL) {
+        /* Windows Installer takes "<> NULL" where libmsi wants IS NOT NULL. */
+        gchar **parts = g_strsplit(sql, "<> NULL", -1);
+        g_free(sql);
+        sql = g_strjoinv("IS NOT NULL", parts);
+        g_strfreev(parts);
+    }
     q = sql ? libmsi_query_new(db, sql, &error) : NULL;
     g_clear_error(&error);
     g_free(sql);
@@ -276,7 +281,10 @@ GPtrArray *read_rows(LibmsiDatabase *db, const char *sql)
             count = libmsi_record_get_field_count(rec);
             gchar **row = g_new0(gchar *, count + 1);
             for (i = 0; i < count; i++)
-                row[i] = libmsi_record_is_null(rec, i + 1) ? g_strdup("") : libmsi_record_get_string(rec, i + 1);
+                row[i] = libmsi_record_is_null(rec, i + 1) ? NULL : libmsi_record_get_string(rec, i + 1);
+            for (i = 0; i < count; i++)
+                if (row[i] == NULL)
+                    row[i] = g_strdup("");
             g_ptr_array_add(rows, row);
             g_object_unref(rec);
         }

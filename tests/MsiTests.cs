@@ -121,3 +121,71 @@ public class MsiPackageTests
         }
     }
 }
+
+public class TransformTests
+{
+    static string Package(TempDir dir, string name, params string[] rows)
+    {
+        var queries = new List<string> {
+            "CREATE TABLE `Property` (`Property` CHAR(72) NOT NULL, `Value` LONGCHAR NOT NULL PRIMARY KEY `Property`)",
+            "CREATE TABLE `Pair` (`A` CHAR(10) NOT NULL, `B` CHAR(10) NOT NULL, `Val` CHAR(10) PRIMARY KEY `A`, `B`)",
+            "CREATE TABLE `Untouched` (`K` CHAR(10) NOT NULL, `V` CHAR(10) PRIMARY KEY `K`)",
+            "INSERT INTO `Untouched` (`K`, `V`) VALUES ('k', 'v')" };
+        queries.AddRange(rows);
+        return dir.Msi(name, queries.ToArray());
+    }
+
+    [Fact]
+    public void ListsWhatATransformChanges()
+    {
+        using (var dir = new TempDir())
+        {
+            string original = Package(dir, "a.msi",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('ProductName', 'Tool')",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('Old', '1')",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('Keep', 'same')",
+                "INSERT INTO `Pair` (`A`, `B`, `Val`) VALUES ('x', 'y', '1')",
+                "INSERT INTO `Pair` (`A`, `B`, `Val`) VALUES ('x', 'z', '2')");
+            string changed = Package(dir, "b.msi",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('ProductName', 'Tool 2')",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('New', 'n')",
+                "INSERT INTO `Property` (`Property`, `Value`) VALUES ('Keep', 'same')",
+                "INSERT INTO `Pair` (`A`, `B`, `Val`) VALUES ('x', 'y', '1')",
+                "INSERT INTO `Pair` (`A`, `B`, `Val`) VALUES ('x', 'z', '3')");
+
+            var db = new Database(original, OpenDatabase.ReadOnly);
+            var tables = new TransformedTables();
+            try
+            {
+                Assert.Equal(MSIERROR.ERROR_SUCCESS, MsiH.MsiDatabaseApplyTransform(db.InternalHandle, changed, MSITRANSFORMERRORCONDITIONS.MSITRANSFORM_ERROR_VIEWTRANSFORM));
+                tables.ReadTransform(db);
+                Assert.Equal("Tool", MsiFunctions.GetMsiProperties(original, new[] { "ProductName" })["ProductName"]);
+            }
+            finally
+            {
+                db.Close();
+            }
+
+            Assert.Equal(new[] { "Pair", "Property" }, new SortedSet<string>(tables.Keys));
+            TransformedTable properties = tables["Property"];
+            Assert.Equal(new[] { "Property" }, properties.PrimaryKeyNames);
+            Assert.Equal(new[] { "New", "Old", "ProductName" }, new SortedSet<string>(properties.Keys));
+            TransformedRow renamed = properties["ProductName"];
+            Assert.Equal(TransformArt.Changed, renamed.ChangeArt);
+            Assert.Equal(new[] { "Value" }, new List<string>(renamed.Keys));
+            Assert.Equal("Tool", renamed["Value"].OldValue);
+            Assert.Equal("Tool 2", renamed["Value"].NewValue);
+            TransformedRow added = properties["New"];
+            Assert.Equal(TransformArt.Inserted, added.ChangeArt);
+            Assert.Equal("n", added["Value"].NewValue);
+            Assert.Equal(TransformArt.Inserted, added["Property"].ChangeArt);
+            Assert.Equal(TransformArt.Deleted, properties["Old"].ChangeArt);
+            Assert.Empty(properties["Old"].Keys);
+
+            TransformedRow pair = tables["Pair"]["x\tz"];
+            Assert.Equal(new[] { "x", "z" }, pair.PrimaryKeys);
+            Assert.Equal("2", pair["Val"].OldValue);
+            Assert.Equal("3", pair["Val"].NewValue);
+        }
+    }
+}
