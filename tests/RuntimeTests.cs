@@ -21,6 +21,10 @@ public sealed class NamedSleeper : IDisposable
         File.Copy("/bin/sleep", FullPath);
         Process.Start("chmod", "+x " + FullPath).WaitForExit();
         Process = Process.Start(new ProcessStartInfo(FullPath, seconds.ToString()) { UseShellExecute = false });
+        // The child runs as a copy of this process until it has executed the program.
+        string cmdline = "/proc/" + Process.Id + "/cmdline";
+        for (int i = 0; i < 100 && File.Exists(cmdline) && !File.ReadAllText(cmdline).StartsWith(FullPath); i++)
+            Thread.Sleep(20);
     }
 
     public string Name { get; private set; }
