@@ -84,18 +84,26 @@ public class MsiWorkerTests
             worker.AddProperty("REBOOT", "ReallySuppress");
             worker.AddProperty("REBOOT", "");
             Assert.Equal(0, InstallerStore.Install(worker, progress, false));
-            for (int i = 0; i < 100 && !progress.Exists(p => p.Progress == 100); i++) Thread.Sleep(50);
+            Predicate<OperationProgressEventArgs<OperationProgressEventType>> commandLine =
+                p => p.Message != null && p.Message.EndsWith("Command line:  TARGETDIR=\"/opt/tool dir\" REBOOT");
+            for (int i = 0; i < 100; i++)
+            {
+                lock (progress)
+                    if (progress.Exists(commandLine) && progress.FindAll(p => p.EventType != OperationProgressEventType.Message).Count == 10) break;
+                Thread.Sleep(50);
+            }
 
+            // Progress reaches the handlers through the thread pool, so not in the order it was sent.
             lock (progress)
             {
-                Assert.Equal(new[] { " CostInitialize", " InstallFiles", " InstallFinalize" },
-                    progress.FindAll(p => p.EventType == OperationProgressEventType.ActionStart).ConvertAll(p => p.Message));
+                Assert.Equal(new[] { " CostInitialize", " InstallFiles", " InstallFinalize" }, new SortedSet<string>(
+                    progress.FindAll(p => p.EventType == OperationProgressEventType.ActionStart).ConvertAll(p => p.Message)));
                 List<int> ticks = progress.FindAll(p => p.EventType == OperationProgressEventType.Tick).ConvertAll(p => p.Progress);
-                Assert.Equal(new[] { 0, 8, 33, 41, 66, 75, 100 }, ticks);
-                Assert.Contains(progress, p => p.Message.EndsWith("Command line:  TARGETDIR=\"/opt/tool dir\" REBOOT"));
+                Assert.Equal(new[] { 0, 8, 33, 41, 66, 75, 100 }, new SortedSet<int>(ticks));
+                Assert.Contains(progress, commandLine);
             }
             string text = File.ReadAllText(log);
-            Assert.Contains("ACTIONSTART: Action ", text);
+            Assert.Matches("ACTIONSTART: Action .*: CostInitialize\\. (.|\\n)*ACTIONSTART: Action .*: InstallFiles\\. (.|\\n)*: InstallFinalize\\. ", text);
             Assert.Contains("COMMONDATA: 1: 0 2: 1031 3: 1252", text);
             Assert.Contains("TARGETDIR=\"/opt/tool dir\" REBOOT", text);
             Assert.Equal(new List<string> { InstallerStore.Code }, MsiH.GetInstalledProducts());

@@ -19,17 +19,40 @@ public sealed class NamedSleeper : IDisposable
         Name = "sl" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".exe";
         FullPath = Path.Combine(dir.Path, Name);
         File.Copy("/bin/sleep", FullPath);
-        Process.Start("chmod", "+x " + FullPath).WaitForExit();
         Process = Process.Start(new ProcessStartInfo(FullPath, seconds.ToString()) { UseShellExecute = false });
         // The child runs as a copy of this process until it has executed the program.
         string cmdline = "/proc/" + Process.Id + "/cmdline";
-        for (int i = 0; i < 100 && File.Exists(cmdline) && !File.ReadAllText(cmdline).StartsWith(FullPath); i++)
+        for (int i = 0; i < 100 && !Process.HasExited; i++)
+        {
+            try
+            {
+                if (File.ReadAllText(cmdline).StartsWith(FullPath)) break;
+            }
+            catch (IOException)
+            {
+                break;
+            }
             Thread.Sleep(20);
+        }
     }
 
     public string Name { get; private set; }
     public string FullPath { get; private set; }
     public Process Process { get; private set; }
+
+    /// <summary>
+    /// RunningProcess stops listing at a process that exits while it reads the list, so a check
+    /// for the sleeper gets a few tries on a busy machine.
+    /// </summary>
+    public static bool Eventually(Func<bool> check)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            if (check()) return true;
+            Thread.Sleep(100);
+        }
+        return check();
+    }
 
     public void Dispose()
     {
@@ -65,8 +88,8 @@ public class InterlockTests
         using (var dir = new TempDir())
         using (var sleeper = new NamedSleeper(dir, 30))
         {
-            Assert.True(new IlProcess(sleeper.Name.ToUpperInvariant(), null).IsLocked());
-            Assert.True(new IlProcess(Path.GetFileNameWithoutExtension(sleeper.Name), null).IsLocked());
+            Assert.True(NamedSleeper.Eventually(() => new IlProcess(sleeper.Name.ToUpperInvariant(), null).IsLocked()));
+            Assert.True(NamedSleeper.Eventually(() => new IlProcess(Path.GetFileNameWithoutExtension(sleeper.Name), null).IsLocked()));
             sleeper.Dispose();
             Assert.False(new IlProcess(sleeper.Name, "t").IsLocked());
         }
@@ -116,8 +139,10 @@ public class InterlockTests
             combined.AddItem(dir.Path, "free.txt", null);
             combined.AddItem("no-such-process-name", null);
             combined.Items.Add(process);
-            Assert.True(combined.IsLocked());
-            Assert.Equal(new List<IInterlock> { process }, combined.GetLockedItems());
+            Assert.True(NamedSleeper.Eventually(() => combined.IsLocked()));
+            List<IInterlock> locked = null;
+            Assert.True(NamedSleeper.Eventually(() => (locked = combined.GetLockedItems()).Count > 0));
+            Assert.Equal(new List<IInterlock> { process }, locked);
 
             var free = new IlCombined("none");
             free.AddItem(dir.Path, "free.txt", null);

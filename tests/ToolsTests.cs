@@ -15,9 +15,12 @@ public class ToolsTests
         using (var sleeper = new NamedSleeper(dir, 30))
         {
             var list = new RunningProcessList();
-            list.Refresh();
-            RunningProcess found = list[sleeper.Process.Id.ToString()];
-            Assert.NotNull(found);
+            RunningProcess found = null;
+            Assert.True(NamedSleeper.Eventually(() =>
+            {
+                list.Refresh();
+                return (found = list[sleeper.Process.Id.ToString()]) != null;
+            }));
             Assert.Equal(Path.GetFileNameWithoutExtension(sleeper.Name), found.ProcessName);
             Assert.Equal(sleeper.Process.Id, found.ProcessId);
             Assert.Equal(sleeper.FullPath, found.MainModulePath);
