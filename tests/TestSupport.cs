@@ -35,12 +35,17 @@ public sealed class TempDir : IDisposable
         var arguments = new System.Text.StringBuilder("\"" + path + "\"");
         foreach (string query in queries)
             arguments.Append(" -q \"").Append(query.Replace("\"", "\\\"")).Append("\"");
-        using (var msibuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("msibuild", arguments.ToString()) { UseShellExecute = false }))
+        Msibuild(arguments.ToString());
+        return path;
+    }
+
+    static void Msibuild(string arguments)
+    {
+        using (var msibuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("msibuild", arguments) { UseShellExecute = false }))
         {
             msibuild.WaitForExit();
             Assert.Equal(0, msibuild.ExitCode);
         }
-        return path;
     }
 
     /// <summary>
@@ -70,12 +75,7 @@ public sealed class TempDir : IDisposable
     /// </summary>
     public void Summary(string path, string template, string revision)
     {
-        using (var msibuild = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("msibuild",
-            "\"" + path + "\" -s Patch Tests \"" + template + "\" \"" + revision + "\"") { UseShellExecute = false }))
-        {
-            msibuild.WaitForExit();
-            Assert.Equal(0, msibuild.ExitCode);
-        }
+        Msibuild("\"" + path + "\" -s Patch Tests \"" + template + "\" \"" + revision + "\"");
     }
 
     public void Dispose()
