@@ -234,7 +234,7 @@ public class CitamisTests
                 Assert.Equal("", lines[0]);
                 Assert.StartsWith("<START action=\"Repair\" product=\"Tool\" release=\"02.01.00.03_01.00.00.00\" version=\"V02.01.00.03\" time=\"", lines[1]);
                 Assert.EndsWith("context=\"SIA\" >", lines[1]);
-                Assert.StartsWith("RESULT action=\"Repair\"", lines[2]);
+                Assert.StartsWith("<RESULT action=\"Repair\"", lines[2]);
                 Assert.Contains("errors=\"" + log.Errors + "\" warnings=\"" + log.Warnings + "\" abort=\"No\" reboot=\"Yes\" />", lines[2]);
                 Assert.Equal("\t</START>", lines[3]);
 

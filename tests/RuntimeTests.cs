@@ -98,7 +98,6 @@ public class InterlockTests
     [Fact]
     public void MsiMutexInterlockSeesTheMutexHeld()
     {
-        // A free mutex stays owned by the thread that checked it, so the free case comes last.
         var il = new IlMsiMutex("Installer");
         using (var held = new ManualResetEvent(false))
         using (var release = new ManualResetEvent(false))
@@ -125,6 +124,19 @@ public class InterlockTests
             }
         }
         Assert.False(il.IsLocked());
+        bool taken = false;
+        var other = new Thread(() =>
+        {
+            using (var mutex = new Mutex(false, "_MSIExecute"))
+            {
+                taken = mutex.WaitOne(500);
+                if (taken)
+                    mutex.ReleaseMutex();
+            }
+        });
+        other.Start();
+        other.Join();
+        Assert.True(taken);
     }
 
     [Fact]

@@ -244,7 +244,7 @@ namespace Siemens.Automation.Setup.Core.Param
         {
             // This is designed to close the element opened by WriteEntryStart, so start and end
             // entries are expected to be written in pairs.
-            string fmt = "RESULT {0}/>" + System.Environment.NewLine + "\t</START>";
+            string fmt = "<RESULT {0}/>" + System.Environment.NewLine + "\t</START>";
             WriteEntry(endEntry, fmt);
         }
 

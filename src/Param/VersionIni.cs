@@ -318,10 +318,6 @@ namespace Siemens.Automation.Setup.Core.Param
                 public static readonly VersionIni.Definition.Identification TechnVersion = new VersionIni.Definition.Identification(7, "TechnVersion");
                 public static readonly VersionIni.Definition.Identification ProductCode = new VersionIni.Definition.Identification(8, "ProductCode");
                 public static readonly VersionIni.Definition.Identification UpgradeCode = new VersionIni.Definition.Identification(9, "UpgradeCode");
-                /// <summary>
-                /// PackageCode has the value 0, the same as Empty, while 10 is unused. EnumClass
-                /// lookups by value cannot tell these two apart.
-                /// </summary>
                 public static readonly VersionIni.Definition.Identification PackageCode = new VersionIni.Definition.Identification(10, "PackageCode");
                 public static readonly VersionIni.Definition.Identification LogFileName = new VersionIni.Definition.Identification(11, "LogFileName");
                 /// <summary>

@@ -32,8 +32,6 @@ namespace Siemens.Automation.Setup.Core.Runtime.Interlock
             // runs; a wait of zero only tests it.
             using (var mut = new Mutex(false, "_MSIExecute"))
             {
-                // If the wait succeeds, this thread owns the mutex, and it is never released
-                // before Dispose closes the handle.
                 if (!mut.WaitOne(0, false))
                 {
                     RaiseLogMessage(LogMessageSeverity.Info2, "MSI MUTEX IS LOCKED");
@@ -42,6 +40,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Interlock
                 else
                 {
                     RaiseLogMessage(LogMessageSeverity.Debug, "MSI mutex is not locked.");
+                    mut.ReleaseMutex();
                 }
             }
             RestoreContext();
