@@ -1,8 +1,9 @@
 /*
  * Stand-in for kernel32.dll on Linux, built with gcc. Only the functions that the library
- * calls: process image paths from /proc, the machine's processor architecture, loading the
- * other stand-ins by their Windows DLL names, and error texts. Under Mono, GetLastWin32Error
- * reads errno, so errors are reported through errno.
+ * calls: process image paths from /proc, the machine's processor architecture, the OS version
+ * from uname (GetVersionEx) and no Windows edition (GetProductInfo), loading the other
+ * stand-ins by their Windows DLL names, and error texts. Under Mono, GetLastWin32Error reads
+ * errno, so errors are reported through errno.
  */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -107,6 +108,51 @@ void GetNativeSystemInfo(SYSTEM_INFO *info)
 void GetSystemInfo(SYSTEM_INFO *info)
 {
     GetNativeSystemInfo(info);
+}
+
+/* The structure as Mono marshals it here: CharSet.Auto is ANSI, so CSDVersion holds 128 bytes. */
+typedef struct {
+    uint32_t dwOSVersionInfoSize;
+    uint32_t dwMajorVersion;
+    uint32_t dwMinorVersion;
+    uint32_t dwBuildNumber;
+    uint32_t dwPlatformId;
+    char szCSDVersion[128];
+    uint16_t wServicePackMajor;
+    uint16_t wServicePackMinor;
+    uint16_t wSuiteMask;
+    uint8_t wProductType;
+    uint8_t wReserved;
+} OSVERSIONINFOEXA;
+
+/* Mono looks this declaration up as GetVersionEx, then GetVersionExA. */
+int GetVersionExA(OSVERSIONINFOEXA *info)
+{
+    struct utsname u;
+    unsigned major = 0, minor = 0, build = 0;
+    if (info->dwOSVersionInfoSize != sizeof *info) {
+        errno = EINVAL;
+        return 0;
+    }
+    if (uname(&u) != 0)
+        return 0;
+    sscanf(u.release, "%u.%u.%u", &major, &minor, &build);
+    memset((char *)info + sizeof info->dwOSVersionInfoSize, 0,
+           sizeof *info - sizeof info->dwOSVersionInfoSize);
+    info->dwMajorVersion = major;
+    info->dwMinorVersion = minor;
+    info->dwBuildNumber = build;
+    info->dwPlatformId = 2;   /* VER_PLATFORM_WIN32_NT */
+    info->wProductType = 1;   /* VER_NT_WORKSTATION */
+    return 1;
+}
+
+/* No Windows edition is installed here: PRODUCT_UNDEFINED. */
+int GetProductInfo(uint32_t osMajor, uint32_t osMinor, uint32_t spMajor, uint32_t spMinor, uint32_t *productType)
+{
+    (void)osMajor; (void)osMinor; (void)spMajor; (void)spMinor;
+    *productType = 0;
+    return 1;
 }
 
 /* "POWRPROF.dll" opens powrprof.so beside this file; a DLL without a stand-in is not found. */

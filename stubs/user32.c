@@ -1,7 +1,9 @@
 /*
  * Stand-in for user32.dll on Linux, built with gcc. The machine's power is not touched:
  * ExitWindowsEx only records the request (see power.h) and answers success, and refuses flags
- * it does not know with EINVAL, which GetLastWin32Error reads under Mono.
+ * it does not know with EINVAL, which GetLastWin32Error reads under Mono. GetSystemMetrics
+ * answers 0: this machine is no Tablet PC, Media Center, Starter or Server R2 edition, and
+ * Windows answers 0 for an index it does not know.
  */
 #include <errno.h>
 #include "power.h"
@@ -19,4 +21,10 @@ int ExitWindowsEx(int flags, int reserved)
     snprintf(line, sizeof line, "ExitWindowsEx flags=0x%x", (unsigned)flags);
     record_request(line);
     return 1;
+}
+
+int GetSystemMetrics(int index)
+{
+    (void)index;
+    return 0;
 }
