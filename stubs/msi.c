@@ -281,10 +281,7 @@ GPtrArray *read_rows(LibmsiDatabase *db, const char *sql)
             count = libmsi_record_get_field_count(rec);
             gchar **row = g_new0(gchar *, count + 1);
             for (i = 0; i < count; i++)
-                row[i] = libmsi_record_is_null(rec, i + 1) ? NULL : libmsi_record_get_string(rec, i + 1);
-            for (i = 0; i < count; i++)
-                if (row[i] == NULL)
-                    row[i] = g_strdup("");
+                row[i] = libmsi_record_is_null(rec, i + 1) ? g_strdup("") : libmsi_record_get_string(rec, i + 1);
             g_ptr_array_add(rows, row);
             g_object_unref(rec);
         }
