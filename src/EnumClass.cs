@@ -20,7 +20,12 @@ namespace Siemens.Automation.Setup.Core
 
         #region Properties
 
-        public string FriendlyName { get { return friendlyName; } }
+        /// <summary>
+        /// Without a friendly name of its own, a value has the name of the public static field
+        /// that holds it, looked up here because that field is not yet set while the value is
+        /// constructed.
+        /// </summary>
+        public string FriendlyName { get { return string.IsNullOrEmpty(friendlyName) ? this.ToString() : friendlyName; } }
 
         #endregion
 
@@ -49,7 +54,7 @@ namespace Siemens.Automation.Setup.Core
                     {
                         if (format == "fn")
                         {
-                            return ofi.friendlyName;
+                            return ofi.FriendlyName;
                         }
                         return fi.Name;
                     }
@@ -144,7 +149,7 @@ namespace Siemens.Automation.Setup.Core
                     // so the target type must declare a public (int, string) constructor.
                     // Otherwise this throws MissingMethodException. The result is a new instance
                     // carrying the field's number and friendly name, not the field object itself.
-                    object tmp = Activator.CreateInstance(type, ofi.m_Value, ofi.friendlyName);
+                    object tmp = Activator.CreateInstance(type, ofi.m_Value, ofi.FriendlyName);
                     return tmp;
                 }
             }
@@ -210,7 +215,9 @@ namespace Siemens.Automation.Setup.Core
                 object val = info.GetValue(null);
                 if (null != val)
                 {
-                    if (typeof(EnumClass).IsAssignableFrom(enumType))
+                    // Only values of T are returned: a static member of another type, or a value
+                    // inherited from a base enumeration class, is passed over.
+                    if (val is T)
                         result.Add((T)val);
                 }
             }
@@ -228,9 +235,8 @@ namespace Siemens.Automation.Setup.Core
                 object val = fi.GetValue(null);
                 if (null != val)
                 {
-                    // The cast assumes every non-null public static field of the type holds an
-                    // EnumClass. A field of another type makes this throw.
-                    if (typeof(EnumClass).IsAssignableFrom(type) && ((EnumClass)val).m_Value == value)
+                    // A public static field of another type is passed over.
+                    if (typeof(EnumClass).IsAssignableFrom(type) && val is EnumClass && ((EnumClass)val).m_Value == value)
                         return true;
                 }
             }
@@ -278,9 +284,9 @@ namespace Siemens.Automation.Setup.Core
         #region Converter
         public static explicit operator EnumClass(int value)
         { 
-            // This looks up typeof(EnumClass) itself, not the subclass the result is meant for.
-            // Unknown numbers give null instead of throwing.
-            System.Reflection.FieldInfo[] fields = typeof(EnumClass).GetFields(System.Reflection.BindingFlags.FlattenHierarchy|System.Reflection.BindingFlags.Static|System.Reflection.BindingFlags.Public );			
+            // The values of every loaded EnumClass type are searched, as the operator is not told
+            // the subclass the result is meant for. Unknown numbers give null instead of throwing.
+            System.Reflection.FieldInfo[] fields = GetAllFields();
             foreach(System.Reflection.FieldInfo fi in fields)
             {
                 object val = fi.GetValue(null);
@@ -312,7 +318,7 @@ namespace Siemens.Automation.Setup.Core
                 if (String.IsNullOrEmpty(value))
                     return null;
 
-                System.Reflection.FieldInfo[] fields = typeof(EnumClass).GetFields(System.Reflection.BindingFlags.FlattenHierarchy|System.Reflection.BindingFlags.Static|System.Reflection.BindingFlags.Public );			
+                System.Reflection.FieldInfo[] fields = GetAllFields();
                 foreach(System.Reflection.FieldInfo fi in fields)
                 {
                     if (0 == StringComparer.InvariantCultureIgnoreCase.Compare(fi.Name, value))
@@ -321,13 +327,36 @@ namespace Siemens.Automation.Setup.Core
                         if (null == ofi)
                             throw new System.InvalidOperationException(string.Format("{0} not convertable to {1}",value,typeof(EnumClass)));
 
-                        EnumClass tmp = new EnumClass(ofi.m_Value, ofi.friendlyName);
+                        EnumClass tmp = new EnumClass(ofi.m_Value, ofi.FriendlyName);
                         return tmp;
                     }
                 }		
                 // fallback...
                 return null;
             }
+
+
+        /// <summary>
+        /// The public static fields of every EnumClass type in this assembly and in the loaded
+        /// assemblies that reference it. Where several fields match a conversion, the first one
+        /// found wins.
+        /// </summary>
+        private static System.Reflection.FieldInfo[] GetAllFields()
+        {
+            List<System.Reflection.FieldInfo> result = new List<System.Reflection.FieldInfo>();
+            System.Reflection.Assembly core = typeof(EnumClass).Assembly;
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (assembly != core && (assembly.IsDynamic || !Array.Exists(assembly.GetReferencedAssemblies(), name => name.FullName == core.FullName)))
+                    continue;
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (typeof(EnumClass).IsAssignableFrom(type))
+                        result.AddRange(type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public));
+                }
+            }
+            return result.ToArray();
+        }
 
         #endregion
 
@@ -358,19 +387,13 @@ namespace Siemens.Automation.Setup.Core
         }
 
         /// <summary>
-        /// If friendlyName is null or empty, the name of the public static field holding an equal
-        /// value is used instead. At that point the instance is still under construction and not
-        /// yet stored in its own field. The lookup therefore finds only an earlier field with the
-        /// same number, or it falls back to the type name.
+        /// If friendlyName is null or empty, FriendlyName gives the name of the public static field
+        /// holding an equal value instead.
         /// </summary>
         protected EnumClass(int value, string friendlyName)
             {
                 m_Value = value;
                 this.friendlyName = friendlyName;
-                if (string.IsNullOrEmpty(friendlyName)) // set the FriendlyName to the current Name.
-                {
-                    this.friendlyName = this.ToString();
-                }
             }
         #endregion
 

@@ -202,7 +202,8 @@ namespace Siemens.Automation.Setup.Core
 
         /// <summary>
         /// Frame 0 is this method and frame 1 the public RaiseLogMessage overload, so the default
-        /// depth of 2 names the code that asked for the log entry.
+        /// depth of 2 names the code that asked for the log entry. The frame of an overload that
+        /// forwards to another is passed over.
         /// </summary>
         private string GetCallingContext(int depth = 2)
         {
@@ -220,6 +221,8 @@ namespace Siemens.Automation.Setup.Core
             else if (depth < 0)
                 depth = 1;
             MethodBase callingMethod = stackTrace.GetFrame(depth).GetMethod();
+            while (callingMethod.DeclaringType == typeof(MessageSender) && depth + 1 < stackTrace.FrameCount)
+                callingMethod = stackTrace.GetFrame(++depth).GetMethod();
 
             // A caller Run declared in a class Installer yields "Installer::Run()".
             return string.Format("{0}::{1}()", callingMethod.DeclaringType.Name, callingMethod.Name);

@@ -124,12 +124,13 @@ namespace Siemens.Automation.Setup.Core {
                     case DuplicateBehavior.Overwrite:
                         // Dictionary.Add throws on an existing key, so the old entry is removed
                         // first.
+                        T overwritten = m_Container[key];
                         m_Container.Remove(key);
                         m_Container.Add(key, value);
                         if (p_ExtendedDebugInfo)
                         {
                             RaiseLogMessage(LogMessageSeverity.Debug,
-                                "Overwritten. In the list: " + m_Container[key].ToString() + " New one: " + value.ToString(),
+                                "Overwritten. In the list: " + overwritten.ToString() + " New one: " + value.ToString(),
                                 m_ElementName);
                         }
                         break;

@@ -65,9 +65,17 @@ namespace Siemens.Automation.Setup.Core
         protected virtual void Add(TItem item)
         {
             // A duplicate Index throws before anything is stored. A duplicate Key throws from the
-            // second Add after the item is already in m_Container.
+            // second Add, and the item is taken out of m_Container again.
             m_Container.Add(item.Index, item);
-            m_KeyIndexDic.Add(item.Key, item.Index);
+            try
+            {
+                m_KeyIndexDic.Add(item.Key, item.Index);
+            }
+            catch
+            {
+                m_Container.Remove(item.Index);
+                throw;
+            }
         }
 
         /// <summary>
@@ -83,7 +91,7 @@ namespace Siemens.Automation.Setup.Core
 
         public override string ToString()
         {
-            return "List of " + typeof(TItem).Name + ": " + m_Container.Count.ToString() + " + Items";
+            return "List of " + typeof(TItem).Name + ": " + m_Container.Count.ToString() + " Items";
         }
 
         #endregion

@@ -91,6 +91,14 @@ public class Fruit : EnumClass
     public Fruit(int value, string friendlyName) : base(value, friendlyName) { }
 }
 
+public class Citrus : Fruit
+{
+    public static readonly string Peel = "zest";
+    public static readonly Citrus Lemon = new Citrus(3);
+
+    public Citrus(int value) : base(value, null) { }
+}
+
 public class EnumClassTests
 {
     [Fact]
@@ -103,7 +111,7 @@ public class EnumClassTests
         Assert.Same(Fruit.Pear, EnumClass.Parse(typeof(Fruit), 2));
         Assert.Equal("Apple", Fruit.Apple.ToString());
         Assert.Equal("Green apple", Fruit.Apple.ToString("fn"));
-        Assert.Equal(new[] { "Green apple", "Fruit" }, EnumClass.GetNames<Fruit>());
+        Assert.Equal(new[] { "Green apple", "Pear" }, EnumClass.GetNames<Fruit>());
         Assert.Equal(2, EnumClass.GetValues(typeof(Fruit)).Length);
         Assert.Empty(EnumClass.GetValues(typeof(string)));
         Assert.True(EnumClass.IsDefined(typeof(Fruit), 1));
@@ -121,7 +129,18 @@ public class EnumClassTests
         Assert.Throws<ArgumentNullException>(() => EnumClass.Parse(typeof(Fruit), ""));
         Assert.Throws<ArgumentNullException>(() => (int)(EnumClass)null);
         Assert.Null((EnumClass)"");
-        Assert.Null((EnumClass)5);
+        Assert.Null((EnumClass)(-5));
+    }
+
+    [Fact]
+    public void ConversionsAndListsReachTheValuesOfSubclasses()
+    {
+        Assert.Equal(new[] { Citrus.Lemon }, EnumClass.GetValues<Citrus>());
+        Assert.True(EnumClass.IsDefined(typeof(Citrus), 3));
+        Assert.Equal("Lemon", Citrus.Lemon.FriendlyName);
+        Assert.Equal("Green apple", ((EnumClass)"APPLE").FriendlyName);
+        Assert.Equal("Lemon", ((EnumClass)System.ComponentModel.TypeDescriptor.GetConverter(typeof(Citrus)).ConvertFrom("lemon")).FriendlyName);
+        Assert.Equal(3, (int)(EnumClass)3);
     }
 
     [Fact]
@@ -220,7 +239,7 @@ public class CollectionTests
         Assert.Null(list["z"]);
         Assert.Throws<ArgumentException>(() => list.Put(new Item("d", 10)));
         Assert.Throws<ArgumentException>(() => list.Put(new Item("a", 50)));
-        Assert.True(list.ContainsIndex(50));
+        Assert.False(list.ContainsIndex(50));
     }
 }
 
@@ -276,6 +295,7 @@ public class LoggingTests
                 log.DetailedExceptions = true;
                 worker.RaiseLogMessage(new InvalidOperationException("x", new IOException("cause")));
                 Assert.Contains("cause", received[5].Message);
+                Assert.Equal("LoggingTests::MessagesReachTheLogFileWithTheirContext()", received[5].Context);
                 Assert.Equal(LogMessageSeverity.Error, received[5].Severity);
             }
             finally
