@@ -97,7 +97,7 @@ public class MsiPackageTests
             MSIFILEHASHINFO hash = MsiH.MsiGetFileHash(path);
             Assert.Equal(BitConverter.ToInt32(md5, 0), hash.HashPart1);
             Assert.Equal(BitConverter.ToInt32(md5, 12), hash.HashPart4);
-            Assert.Equal(0, MsiH.MsiGetFileHash(Path.Combine(dir.Path, "none")).HashPart1);
+            Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => MsiH.MsiGetFileHash(Path.Combine(dir.Path, "none")));
         }
     }
 
@@ -108,7 +108,11 @@ public class MsiPackageTests
         {
             var missing = Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => new Database(Path.Combine(dir.Path, "none.msi"), OpenDatabase.ReadOnly));
             Assert.Equal((int)MSIERROR.ERROR_FILE_NOT_FOUND, missing.ErrorCode);
-            var db = new Database(dir.Package("p.msi", new[] { "A", "1" }), OpenDatabase.ReadOnly);
+            string package = dir.Package("p.msi", new[] { "A", "1" });
+            var notAPatch = Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => new Database(package, (OpenDatabase)MSIDBOPENPARAM.MSIDBOPEN_PATCHFILE));
+            Assert.Equal((int)MSIERROR.ERROR_OPEN_FAILED, notAPatch.ErrorCode);
+            Assert.Equal("1", MsiFunctions.GetMsiProperties(package, new[] { "A" })["A"]);
+            var db = new Database(package, OpenDatabase.ReadOnly);
             try
             {
                 var query = Assert.Throws<System.Runtime.InteropServices.ExternalException>(() => db.OpenExecuteView("SELECT * FROM `NoTable`"));

@@ -1,6 +1,6 @@
 namespace Siemens.Automation.Setup.Core.Msi.Interop {
     /// <summary>
-    /// CREATEDIRECT and PATCHFILE both equal 4, so the name of a value of 4 is ambiguous.
+    /// PATCHFILE is 32, as OpenDatabase.OpenPatchReadonly.
     /// </summary>
     public enum MSIDBOPENPARAM {
         MSIDBOPEN_READONLY = 0,
@@ -8,6 +8,6 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop {
         MSIDBOPEN_DIRECT = 2,
         MSIDBOPEN_CREATE = 3,
         MSIDBOPEN_CREATEDIRECT = 4,
-        MSIDBOPEN_PATCHFILE = 4
+        MSIDBOPEN_PATCHFILE = 32
     }
 }

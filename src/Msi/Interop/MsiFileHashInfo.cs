@@ -2,7 +2,8 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop {
     using System;
 
     /// <summary>
-    /// Four consecutive 32-bit fields; their order and count fix the layout handed to native code.
+    /// The four 32-bit parts of a file's hash as MsiH.MsiGetFileHash returns them. The native call
+    /// takes MsiInterop.MSIFILEHASHINFO, which leads with its size.
     /// </summary>
     public struct MSIFILEHASHINFO {
         public Int32 HashPart1;

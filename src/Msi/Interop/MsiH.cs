@@ -568,7 +568,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
     /// INSTALLUILEVEL_UACISOLATION constant.</param>
     /// <remarks>http://msdn.microsoft.com/en-us/library/aa548507.aspx</remarks>
     /// <returns>On success</returns>
-    [DllImport("msi.dll", CharSet = CharSet.Unicode, ExactSpelling = true)]
+    [DllImport("msi.dll", EntryPoint = "MsiSetInternalUI", CharSet = CharSet.Unicode, ExactSpelling = true)]
     public static extern INSTALLUILEVEL MsiSetpublicUI(INSTALLUILEVEL UILevel, ref IntPtr hWnd);
 
     /// <summary>
@@ -932,6 +932,9 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
         // the next call overwrites it.
         encounteredPatches.Add(patchCode.ToString());
         counter++;
+        // The call overwrote the SID length with the length it wrote, zero for a machine-wide
+        // patch, so the buffer's size is given again.
+        targetProdUserSIDBufLen = 300;
       }
 
       return encounteredPatches;
@@ -1148,7 +1151,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
           // leaves the method.
           MsiH.MsiCloseHandle(hLastError);
           if (err == MSIERROR.ERROR_SUCCESS)
-            return buf;
+            return buf.TrimEnd('\0');
           else
             throw new ExternalException("Error getting extended MSI error info", (int)err);
         }
@@ -1170,8 +1173,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
     {
       MSIFILEHASHINFO retVal;
       MsiInterop.MSIFILEHASHINFO fhi;
-      // The hash parts start at zero, so if the native call fails the returned parts stay zero.
-      // The result code is not inspected.
+      // A native call that fails throws ExternalException with its error code.
       fhi.data0 = 0;
       fhi.data1 = 0;
       fhi.data2 = 0;
@@ -1183,6 +1185,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
 
       // The second argument is a reserved option value, passed as zero.
       uint result = MsiInterop.MsiGetFileHash(filePath, 0, ref fhi);
+      MsiInterop.Check(result, "MsiGetFileHash");
 
       // The four 32-bit parts are copied in order into the public structure, which uses its own
       // field names.
