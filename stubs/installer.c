@@ -98,13 +98,15 @@ static int report(struct session *s, unsigned type, const char *format, ...)
     return answer;
 }
 
-/* NAME=value, NAME="value with spaces" and bare NAME, separated by blanks. */
+/* NAME=value, NAME="value with spaces" and bare NAME, separated by blanks. In a quoted value a
+ * doubled quote stands for one quote. */
 static GHashTable *parse_command_line(const char *line)
 {
     GHashTable *properties = g_hash_table_new_full(g_str_hash, g_str_equal, g_free, g_free);
     const char *p = line ? line : "";
     while (*p) {
         const char *name, *value;
+        char *quoted = NULL;
         size_t name_length, value_length = 0;
         while (*p == ' ')
             p++;
@@ -118,19 +120,22 @@ static GHashTable *parse_command_line(const char *line)
         if (*p == '=') {
             value = ++p;
             if (*p == '"') {
-                value = ++p;
-                while (*p && *p != '"')
-                    p++;
-                value_length = p - value;
+                GString *text = g_string_new(NULL);
+                for (p++; *p && (*p != '"' || p[1] == '"'); p++) {
+                    if (*p == '"')
+                        p++;
+                    g_string_append_c(text, *p);
+                }
                 if (*p)
                     p++;
+                quoted = g_string_free(text, FALSE);
             } else {
                 while (*p && *p != ' ')
                     p++;
                 value_length = p - value;
             }
         }
-        g_hash_table_insert(properties, g_strndup(name, name_length), g_strndup(value, value_length));
+        g_hash_table_insert(properties, g_strndup(name, name_length), quoted ? quoted : g_strndup(value, value_length));
     }
     return properties;
 }

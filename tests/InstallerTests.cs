@@ -116,7 +116,10 @@ public class MsiWorkerTests
         using (var store = new InstallerStore())
         {
             var worker = new MsiWorker { MsiFile = store.Product("a.msi", InstallerStore.Code) };
+            bool cancelled = false;
+            worker.Completed += (s, e) => cancelled = e.Cancelled;
             Assert.Equal(1602, InstallerStore.Install(worker, null, true));
+            Assert.True(cancelled);
             Assert.Empty(MsiH.GetInstalledProducts());
             Assert.Equal(1619, InstallerStore.Install(new MsiWorker { MsiFile = Path.Combine(store.Dir.Path, "none.msi") }, null, false));
         }

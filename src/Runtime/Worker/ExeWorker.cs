@@ -174,6 +174,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
 
       ProcessStartInfo psi = new ProcessStartInfo();
       Int32 exitCode = 0;
+      Process process = null;
 
       try
       {
@@ -222,8 +223,6 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
           psi.WindowStyle = ProcessWindowStyle.Normal;
         }
 
-        Process process = null;
-        
         process = Process.Start(psi);
         // Returns 0 right after the start, so the result is success whatever the program later
         // does.
@@ -252,7 +251,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
           //Our spec said that to be careful with the WaitTime because of .NET limitation
           //The max number of milliseconds is around Int32.MaxValue, which is 
           //equal to approx. 2147483 seconds. The below if ensures this.
-          if (waitForApplicationTime > 0 && WaitForApplicationTime <= 2147483) 
+          if (waitForApplicationTime > 0 && waitForApplicationTime <= 2147483) 
           {
             // At most 2147483 * 1000 = 2147483000 ms, which is below Int32.MaxValue 2147483647;
             // 2147484 seconds would overflow. Zero, negative or larger values keep -1 and wait
@@ -276,9 +275,15 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         //We need to wait for the sub-processes not for this one(WaitForApp)
         else
         {
-          // WaitForInputIdle throws for a program without a message loop, which ends in
-          // s_ExitCodeUnexpectedException. After that, the exit state is polled every 2 seconds.
-          process.WaitForInputIdle();
+          // WaitForInputIdle throws for a program without a message loop, which is then only
+          // waited for. After that, the exit state is polled every 2 seconds.
+          try
+          {
+            process.WaitForInputIdle();
+          }
+          catch (InvalidOperationException)
+          {
+          }
           while (!process.HasExited)
           {
             Thread.Sleep(2000);
@@ -347,7 +352,14 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                 {
                   OnMessage("Waiting for App: " + tempProcess.ProcessName +
                     " (" + tempProcess.MainWindowTitle + ")");
-                  tempProcess.WaitForInputIdle();
+                  try
+                  {
+                    tempProcess.WaitForInputIdle();
+                  }
+                  catch (InvalidOperationException)
+                  {
+                    // A program without a message loop is only waited for.
+                  }
                   while (!tempProcess.HasExited)
                   {
                     Thread.Sleep(2000);
@@ -357,6 +369,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                   needToWait = true;
                 }
               }
+              tempProcess.Dispose();
             }
           }
         }
@@ -372,6 +385,11 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         OnMessage(LogMessageSeverity.Info1, ex.Message);
         // Any other failure is reported as -888, and only the message is logged.
         exitCode = s_ExitCodeUnexpectedException;
+      }
+      finally
+      {
+        if (process != null)
+          process.Dispose();
       }
       return exitCode;
     }

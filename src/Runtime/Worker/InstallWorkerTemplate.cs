@@ -17,6 +17,11 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
     /// </summary>
     private System.ComponentModel.BackgroundWorker m_WorkerNonGuiThread;
 
+    /// <summary>
+    /// Set once IsCancelled has told the running work that it is cancelled.
+    /// </summary>
+    private Boolean m_Cancelled;
+
     #region Public Events
     public event EventHandler<OperationCompletedEventArgs<Int32>> Completed;
     public event EventHandler<OperationProgressEventArgs<OperationProgressEventType>> Progress;
@@ -187,8 +192,11 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
       // OnMessage, OnProgress and IsCancelled use this field, so they only work inside
       // DoWorkInternal, after this assignment.
       m_WorkerNonGuiThread = sender as System.ComponentModel.BackgroundWorker;
+      m_Cancelled = false;
       Object[] args = e.Argument as Object[];
       e.Result = DoWorkInternal(args);
+      // Work that stopped because IsCancelled said so is reported as cancelled.
+      e.Cancel = m_Cancelled;
     }
 
     protected void OnMessage(String message)
@@ -216,7 +224,8 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
 
     protected Boolean IsCancelled()
     {
-      return m_WorkerNonGuiThread.CancellationPending;
+      m_Cancelled = m_WorkerNonGuiThread.CancellationPending;
+      return m_Cancelled;
     }
   }
 }

@@ -195,10 +195,10 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                     if (!string.IsNullOrEmpty(value))
                     {
                         // Values containing a space are wrapped in double quotes so the command
-                        // line keeps them as one token; quotes inside the value are not escaped.
+                        // line keeps them as one token; quotes inside the value are doubled.
                         if (value.Contains(" "))
                         {
-                            sb.AppendFormat(" {0}=\"{1}\"", key, value);
+                            sb.AppendFormat(" {0}=\"{1}\"", key, value.Replace("\"", "\"\""));
                         }
                         else
                         {
@@ -222,9 +222,8 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
             // The internal UI is switched off and the previous level kept, so it can be restored
             // after the install; pContext is shared with the external handler restore below.
             var uiLevel = MsiH.MsiSetInternalUI(INSTALLUILEVEL.INSTALLUILEVEL_NONE, ref pContext);
-            // The callback delegate is kept in a local that stays referenced through the
-            // finally-like restore below, so it is not collected while Windows Installer still
-            // calls it.
+            // The callback delegate is kept in a local that GC.KeepAlive below keeps referenced,
+            // so it is not collected while Windows Installer still calls it.
             var oldHandler = MsiH.MsiSetExternalUI(uiHandler, 32735, old);
 
             //      Log
@@ -258,6 +257,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                 MsiH.MsiSetExternalUI(oldHandler, 0, pContext);
             }
             MsiH.MsiSetInternalUI(uiLevel, ref pContext);
+            GC.KeepAlive(uiHandler);
 
             // return result
             return res;
