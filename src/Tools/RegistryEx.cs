@@ -250,14 +250,13 @@ namespace Siemens.Automation.Setup.Core.Tools
 
             if ( retCode != (int)Win32ErrorCodes.ERROR_SUCCESS )
             {
-                // RegOpenKeyEx returns its error code directly, so this exception's code comes
-                // from the thread's last error, which can differ from retCode.
-                Win32Exception exception = new Win32Exception();
+                // RegOpenKeyEx returns its error code directly, not through the last error.
+                Win32Exception exception = new Win32Exception( retCode );
                 throw new Exception( "OpenSubKey: Exception encountered opening key", exception );
             }
 
             // Wrap native handle (hResult) in RegistryKey as safetly handle and return.
-            RegistryKey returnValue = PointerToRegistryKey( result, pWriteable, false, pParentKey.Name + "\\" + pSubKeyName, pOptions );
+            RegistryKey returnValue = PointerToRegistryKey( result, pWriteable, true, pParentKey.Name + "\\" + pSubKeyName, pOptions );
             return returnValue;
         }
 
@@ -328,8 +327,8 @@ namespace Siemens.Automation.Setup.Core.Tools
                 safeRegistryHandleConstructor = safeRegistryHandleType.GetConstructor( System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public,
                     null, new Type[] { typeof( IntPtr ), typeof( bool ) }, null );
 
-            // pOwnsHandle decides whether disposing the key closes hKey. OpenSubKey passes false,
-            // so the handle from RegOpenKeyEx is never closed by the returned key.
+            // pOwnsHandle decides whether disposing the key closes hKey. OpenSubKey passes true,
+            // so the returned key closes the handle from RegOpenKeyEx.
             object safeHandle = safeRegistryHandleConstructor.Invoke( new object[] { hKey, pOwnsHandle } );
 
             // Create a new Registry key using the private constructor using the SafeRegistryHandle.
@@ -860,6 +859,7 @@ namespace Siemens.Automation.Setup.Core.Tools
                 if ( key != null )
                 {
                     key.SetValue( valueName, value, kind );
+                    key.Close();
                     written = true;
                 }
             }

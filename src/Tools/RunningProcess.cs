@@ -73,11 +73,11 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// The managed marshaler uses the Unicode-default export resolution here; size is read as
         /// the buffer length in characters and updated with the path length.
         /// </summary>
-        [DllImport("kernel32.dll")]
+        [DllImport("kernel32.dll", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool QueryFullProcessImageName([In]IntPtr hprocess, [In]int dwFlags,[Out]StringBuilder lpExeName, out int size);
 
-        [DllImport("kernel32.dll")]
+        [DllImport("kernel32.dll", SetLastError = true)]
         private static extern IntPtr OpenProcess(uint dwDesiredAccess, bool bInheritHandle, int dwProcessId);
 
         [DllImport("kernel32.dll", SetLastError = true)]
@@ -233,6 +233,7 @@ namespace Siemens.Automation.Setup.Core.Tools
 
                     RunningProcess newListEntry = new RunningProcess(processId, processName, windowTitle, mainmodulename, fullpath);
                     resutlList.Add(newListEntry);
+                    proc.Dispose();
 
                     #endregion
                 }
@@ -262,6 +263,7 @@ namespace Siemens.Automation.Setup.Core.Tools
             // below.
             StringBuilder buffer = new StringBuilder(1024);
             IntPtr hprocess = OpenProcess(s_ProcessQueryLimitedInformation, false, processId);
+            int lastWin32Error = Marshal.GetLastWin32Error();
             if (hprocess != IntPtr.Zero)
             {
                 try
@@ -271,15 +273,15 @@ namespace Siemens.Automation.Setup.Core.Tools
                     {
                         return buffer.ToString();
                     }
+                    lastWin32Error = Marshal.GetLastWin32Error();
                 }
                 finally
                 {
-                    // The handle is closed even when the query fails. The error code is read after
-                    // this, so CloseHandle may have overwritten it.
+                    // The handle is closed even when the query fails. The error code is read before
+                    // this, as CloseHandle may overwrite it.
                     CloseHandle(hprocess);
                 }
             }
-            int lastWin32Error = Marshal.GetLastWin32Error();
             throw new Win32Exception(lastWin32Error);
         }
 

@@ -203,7 +203,8 @@ namespace Siemens.Automation.Setup.Core.Tools
 
     /// <summary>
     /// Puts the machine into sleep or hibernation. Throws PlatformNotSupportedException when
-    /// powrprof.dll or its SetSuspendState export cannot be found.
+    /// powrprof.dll or its SetSuspendState export cannot be found, and PrivilegeException when
+    /// the call fails.
     /// </summary>
     protected static void SuspendSystem(
       Boolean hibernate,
@@ -214,9 +215,13 @@ namespace Siemens.Automation.Setup.Core.Tools
         throw new PlatformNotSupportedException(
           "The SetSuspendState method is not supported on this system!");
       }
+      // SetSuspendState, like ExitWindowsEx, needs SeShutdownPrivilege enabled.
+      EnableToken("SeShutdownPrivilege");
       // The third argument 0 leaves wake events enabled.
-      SetSuspendState(Convert.ToInt32(hibernate ? 1 : 0),
-                      Convert.ToInt32(force ? 1 : 0), 0);
+      if (SetSuspendState(Convert.ToInt32(hibernate ? 1 : 0),
+                      Convert.ToInt32(force ? 1 : 0), 0) == 0)
+        throw new PrivilegeException(FormatError(
+          Marshal.GetLastWin32Error()));
     }
 
     public static void CallShutdown(String arguments)

@@ -117,10 +117,10 @@ namespace Siemens.Automation.Setup.Core.Tools.ApiNativeFunctions
       string result = Environment.OSVersion.VersionString;
       try
       {
-        System.Management.ManagementObjectSearcher searcher =
-            new System.Management.ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-
-        foreach (System.Management.ManagementObject os in searcher.Get())
+        using (System.Management.ManagementObjectSearcher searcher =
+            new System.Management.ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+        using (System.Management.ManagementObjectCollection results = searcher.Get())
+        foreach (System.Management.ManagementObject os in results)
         {
           // Only the first instance is used. A null Caption throws here, is caught below, and the
           // version string is returned.
