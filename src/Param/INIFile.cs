@@ -105,6 +105,7 @@ namespace Siemens.Automation.Setup.Core.Param
 		{
 			SetContext("LoadFile()");
 			bool success = true;
+			StreamReader reader = null;
 			try
 			{
 				m_path = System.IO.Path.GetFullPath(path);
@@ -121,8 +122,8 @@ namespace Siemens.Automation.Setup.Core.Param
 				
 				_currentLine = 0;
 				IniSectionClass section = null;
-				// The reader is closed only on the normal path; on an exception it is left open.
-				StreamReader reader = new StreamReader(m_path, FindEncoding(m_path));
+				// The reader is closed on the normal path and in the catch block below.
+				reader = new StreamReader(m_path, FindEncoding(m_path));
 
 				string line = ReadLine(reader, null);
 				while (line != null)
@@ -170,6 +171,10 @@ namespace Siemens.Automation.Setup.Core.Param
 			catch (Exception ex)
 			{
 				RaiseLogMessage(LogMessageSeverity.Error, ex.ToString(), "Ini-File reading error");
+				if (reader != null)
+				{
+					reader.Close();
+				}
 				success = false;
 				// On failure path and name are cleared, but sections parsed before the error are
 				// kept.

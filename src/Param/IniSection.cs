@@ -85,9 +85,8 @@ namespace Siemens.Automation.Setup.Core.Param
 			string[] parts = fullLine.Split(new char[] { '=' }, 2);
 			
 			string key     = parts[0];
-			// Only a line starting with '=' has an empty key here; a key of spaces passes this
-			// check and is trimmed to empty afterwards.
-			if (string.IsNullOrEmpty(key))
+			// A line starting with '=', or whose key is only spaces, has no key.
+			if (string.IsNullOrEmpty(key.Trim()))
 			{
 				RaiseLogMessage(LogMessageSeverity.Warning, fullLine, "Key part is empty");
 				return;
