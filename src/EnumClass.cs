@@ -335,7 +335,6 @@ namespace Siemens.Automation.Setup.Core
                 return null;
             }
 
-
         /// <summary>
         /// The public static fields of every EnumClass type in this assembly and in the loaded
         /// assemblies that reference it. Where several fields match a conversion, the first one
