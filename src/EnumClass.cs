@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
-using System.Data.SqlClient;
-using System.Management;
-using Siemens.Automation.Setup.Core;
 
 namespace Siemens.Automation.Setup.Core
 {
@@ -49,12 +45,12 @@ namespace Siemens.Automation.Setup.Core
                 object val = fi.GetValue(null);
                 if (null!=val)
                 {
-                    EnumClass ofi = val as EnumClass;
-                    if (null!=ofi && ofi.m_Value == m_Value) 
+                    EnumClass enumValue = val as EnumClass;
+                    if (null!=enumValue && enumValue.m_Value == m_Value) 
                     {
                         if (format == "fn")
                         {
-                            return ofi.FriendlyName;
+                            return enumValue.FriendlyName;
                         }
                         return fi.Name;
                     }
@@ -78,10 +74,10 @@ namespace Siemens.Automation.Setup.Core
             if(null == obj)
                 return false;
 
-            EnumClass ofi = obj as EnumClass;
-            if (null == ofi)
+            EnumClass enumValue = obj as EnumClass;
+            if (null == enumValue)
                 return false;
-            return ofi.m_Value == m_Value;
+            return enumValue.m_Value == m_Value;
         }
 
         /// <summary>
@@ -99,9 +95,9 @@ namespace Siemens.Automation.Setup.Core
                 object val = fi.GetValue(null);
                 if (null != val)
                 {
-                    EnumClass ofi = val as EnumClass;
-                    if (null != ofi && ofi.m_Value == value) 
-                        return ofi;
+                    EnumClass enumValue = val as EnumClass;
+                    if (null != enumValue && enumValue.m_Value == value) 
+                        return enumValue;
                 }
             }
 			
@@ -141,16 +137,15 @@ namespace Siemens.Automation.Setup.Core
                 {
                     // A matching public static field whose value is not an EnumClass, including a
                     // null one, is treated as a type mismatch, not as "not found".
-                    EnumClass ofi = fi.GetValue(null) as EnumClass;
-                    if (null == ofi)
+                    EnumClass enumValue = fi.GetValue(null) as EnumClass;
+                    if (null == enumValue)
                         throw new InvalidOperationException(string.Format("{0} not convertable to {1}",type,typeof(EnumClass)));
 
                     // Activator.CreateInstance with arguments binds only to public constructors,
                     // so the target type must declare a public (int, string) constructor.
                     // Otherwise this throws MissingMethodException. The result is a new instance
                     // carrying the field's number and friendly name, not the field object itself.
-                    object tmp = Activator.CreateInstance(type, ofi.m_Value, ofi.FriendlyName);
-                    return tmp;
+                    return Activator.CreateInstance(type, enumValue.m_Value, enumValue.FriendlyName);
                 }
             }
 			
@@ -323,12 +318,11 @@ namespace Siemens.Automation.Setup.Core
                 {
                     if (0 == StringComparer.InvariantCultureIgnoreCase.Compare(fi.Name, value))
                     {
-                        EnumClass ofi = fi.GetValue(null) as EnumClass; 
-                        if (null == ofi)
+                        EnumClass enumValue = fi.GetValue(null) as EnumClass; 
+                        if (null == enumValue)
                             throw new System.InvalidOperationException(string.Format("{0} not convertable to {1}",value,typeof(EnumClass)));
 
-                        EnumClass tmp = new EnumClass(ofi.m_Value, ofi.FriendlyName);
-                        return tmp;
+                        return new EnumClass(enumValue.m_Value, enumValue.FriendlyName);
                     }
                 }		
                 // fallback...
