@@ -86,15 +86,13 @@ namespace Siemens.Automation.Setup.Core
             // Parts 2 and 3 are shown as SP and Upd and omitted when 0. For example, 5, 8, 2, 1
             // gives "V5.8 SP2 Upd1", and 5, 8, 0, 0 gives "V5.8".
             string versionString = string.Format("V{0}.{1}", m_Parts[0], m_Parts[1]);
-            ushort w1 = m_Parts[2];
-            ushort w2 = m_Parts[3];
-            if (w1 > 0)
+            if (m_Parts[2] > 0)
         {
-              versionString += string.Format(" SP{0}", w1);
+              versionString += string.Format(" SP{0}", m_Parts[2]);
             }
-            if (w2 > 0)
+            if (m_Parts[3] > 0)
             {
-              versionString += string.Format(" Upd{0}", w2);
+              versionString += string.Format(" Upd{0}", m_Parts[3]);
             }
             return versionString;
         }
@@ -516,14 +514,14 @@ namespace Siemens.Automation.Setup.Core
                         }
                     }
 
-                    int avlPreifx = int.Parse(availableDigits, System.Globalization.CultureInfo.CurrentCulture);
-                    int insPrefix = int.Parse(installedDigits, System.Globalization.CultureInfo.CurrentCulture);
+                    int availablePrefixNumber = int.Parse(availableDigits, System.Globalization.CultureInfo.CurrentCulture);
+                    int installedPrefixNumber = int.Parse(installedDigits, System.Globalization.CultureInfo.CurrentCulture);
 
                     // Compare the Prefix
                     //  example source V6.00.0.0  target V6.00.8.0
                     //  and the Major
                     //  example source 05  target 05
-                    if (avlPreifx == insPrefix
+                    if (availablePrefixNumber == installedPrefixNumber
                         && availableMajor == installedMajor
                         && availableMinor > installedMinor)
                     {
