@@ -8,7 +8,7 @@ namespace Siemens.Automation.Setup.Core
     /// works when T is int or an enum with an int underlying type; otherwise it throws
     /// InvalidCastException.
     /// </summary>
-    [DebuggerDisplay("Attibutes = {Value}({IntValue})")]
+    [DebuggerDisplay("Attributes = {Value}({IntValue})")]
     public class AttributesManager<T>
     {
         private int _attributes = 0;

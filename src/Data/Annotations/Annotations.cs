@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Siemens.Automation.Setup.Core.Data.Annotations {
     /// <summary>
-    /// The default value that should be used for the filed marked with this attribute
+    /// The default value that should be used for the field marked with this attribute
     /// </summary>
     public class DefaultValueAttribute : Attribute {
 
@@ -23,7 +23,7 @@ namespace Siemens.Automation.Setup.Core.Data.Annotations {
     
 
     /// <summary>
-    /// marks an field as fpreign key
+    /// marks a field as foreign key
     /// </summary>
     public class ForeignKeyAttribute : Attribute {
 
@@ -118,7 +118,7 @@ namespace Siemens.Automation.Setup.Core.Data.Annotations {
 
     /// <summary>
     /// Defines a data field as an array. This attribute is needed to detect array properties
-    /// because if you decalre a property as modifiable, its class will become IList and not its original type
+    /// because if you declare a property as modifiable, its class will become IList and not its original type
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
     public class DataArrayAttribute : Attribute {

@@ -36,12 +36,12 @@ namespace Siemens.Automation.Setup.Core.Data.Serializer
         /// <summary>
         /// Same "*" default as OpSystem when no Language key is given.
         /// </summary>
-        private string languge = "*";
+        private string language = "*";
         [Annotations.DataKey]
         public string Language
         {
-            get { return languge; }
-            set { languge = value; }
+            get { return language; }
+            set { language = value; }
         }
 
         [Annotations.DataKey]
