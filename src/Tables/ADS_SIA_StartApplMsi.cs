@@ -5,9 +5,9 @@ using Siemens.Automation.Setup.Core.Data.Annotations;
 namespace Siemens.Automation.Setup.Core.Tables
 {
   /// <summary>
-  /// Msi ADS_SIA_StartApplMsi Table Class
+  /// Msi ADS_SIA_StartAppl Table Class
   /// </summary>
-  [DebuggerDisplay("Msi ADS_SIA_StartApplMsi Table Class")]
+  [DebuggerDisplay("Msi ADS_SIA_StartAppl Table Class")]
   public class ADS_SIA_StartApplMsi
 	{ 
     /// <summary>
