@@ -552,7 +552,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
     /// <returns></returns>
     /// <remarks>http://msdn.microsoft.com/en-us/library/aa370029.aspx</remarks>
     [DllImport("msi.dll", EntryPoint = "MsiEnableLogW", CharSet = CharSet.Unicode, ExactSpelling = true)]
-    public static extern MSIERROR MsiEnableLog(INSTALLOGMODE logMode, string logFile, INSTALLLOGATTRIBUTES logAttributes);
+    public static extern MSIERROR MsiEnableLog(INSTALLLOGMODE logMode, string logFile, INSTALLLOGATTRIBUTES logAttributes);
     
     /// <summary>
     /// Enables an application to set and query the user-interface (UI) 

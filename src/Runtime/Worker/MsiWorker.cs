@@ -249,7 +249,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
             OnMessage(new LogMessageEventArgs(LogMessageSeverity.Debug, "MsiInstallProduct finished. Return Value: " + res.ToString()));
 
             //      Log
-            MsiH.MsiEnableLog(INSTALLOGMODE.INSTALLLOGMODE_VERBOSE, null, 0);
+            MsiH.MsiEnableLog(INSTALLLOGMODE.INSTALLLOGMODE_VERBOSE, null, 0);
             // finalize handling
             //      UI
             if (uiHandler != null)

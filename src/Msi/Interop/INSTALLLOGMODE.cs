@@ -3,7 +3,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop {
     /// Several names share a value (0x400, 0x1000, 0x2000, 0x4000), so converting a value back to a
     /// name may give either alias.
     /// </summary>
-    public enum INSTALLOGMODE : uint {
+    public enum INSTALLLOGMODE : uint {
         INSTALLLOGMODE_ACTIONDATA = 0x200,
         INSTALLLOGMODE_ACTIONSTART = 0x100,
         INSTALLLOGMODE_COMMONDATA = 0x800,
