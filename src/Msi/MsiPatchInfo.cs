@@ -44,8 +44,7 @@ namespace Siemens.Automation.Setup.Core.Msi
 				inf.m_MspXmlData = res.Result;
 			}
 
-			var r = new OperationResult<MsiPatchInfo>(inf, res.ErrorMessage);
-			return r;
+			return new OperationResult<MsiPatchInfo>(inf, res.ErrorMessage);
 		}
 
 		/// <summary>

@@ -304,13 +304,13 @@ namespace Siemens.Automation.Setup.Core.Msi
             // INSERT and DELETE appear as marker entries in the Column field, and only a count of
             // exactly one counts. If both markers are present, Inserted wins; with neither, the
             // row is Changed.
-            bool IsInserted = this.CountRecords(msiDB, "SELECT * FROM `_TransformView` WHERE `Column` = 'INSERT' AND " + whereClause) == 1;
-            bool IsDeleted = this.CountRecords(msiDB, "SELECT * FROM `_TransformView` WHERE `Column` = 'DELETE' AND " + whereClause) == 1;
-            if (IsInserted)
+            bool isInserted = this.CountRecords(msiDB, "SELECT * FROM `_TransformView` WHERE `Column` = 'INSERT' AND " + whereClause) == 1;
+            bool isDeleted = this.CountRecords(msiDB, "SELECT * FROM `_TransformView` WHERE `Column` = 'DELETE' AND " + whereClause) == 1;
+            if (isInserted)
             {
                 this._changeArt = TransformArt.Inserted;
             }
-            else if (IsDeleted)
+            else if (isDeleted)
             {
                 this._changeArt = TransformArt.Deleted;
             }

@@ -555,23 +555,6 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
     public static extern MSIERROR MsiEnableLog(INSTALLLOGMODE logMode, string logFile, INSTALLLOGATTRIBUTES logAttributes);
     
     /// <summary>
-    /// Enables an application to set and query the user-interface (UI) 
-    /// level for external installation sessions.
-    /// </summary>
-    /// <param name="UILevel">Specifies the new behavior of the Windows 
-    /// Installer, which external installation session it applies to,
-    /// and whether the function will succeed or fail for a given request.
-    /// </param>
-    /// <param name="hWnd">Handle of the top-level window that the 
-    /// installer will use as the parent window for its own UI. This 
-    /// parameter can be NULL. This parameter can also be the 
-    /// INSTALLUILEVEL_UACISOLATION constant.</param>
-    /// <remarks>http://msdn.microsoft.com/en-us/library/aa548507.aspx</remarks>
-    /// <returns>On success</returns>
-    [DllImport("msi.dll", EntryPoint = "MsiSetInternalUI", CharSet = CharSet.Unicode, ExactSpelling = true)]
-    public static extern INSTALLUILEVEL MsiSetpublicUI(INSTALLUILEVEL UILevel, ref IntPtr hWnd);
-
-    /// <summary>
     /// Sets the user interface level for the current installation.
     /// </summary>
     /// <param name="UILevel">User interface level for the current installation.
@@ -923,7 +906,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
       // ERROR_SUCCESS. This covers both the normal end of the list and any error, so a failure
       // part way through returns the patches found so far with no sign of the error.
       while ((err=MsiEnumPatchesEx(productCode, null,
-        4u,
+        (uint)MSIINSTALLCONTEXT.MSIINSTALLCONTEXT_MACHINE,
         7u, counter, 
         patchCode, targetProdCode, out prodContext, targetProdUserSIDBuf, 
         ref targetProdUserSIDBufLen)) == MSIERROR.ERROR_SUCCESS)
@@ -1047,7 +1030,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
           else sb.Append("No ProductCode returned");
           // A product with an invalid registration does not stop the enumeration. Any code it
           // returned is still listed, and the problem is logged as an error.
-          MessageSender sender = new MessageSender((object)"MsiH");
+          MessageSender sender = new MessageSender("MsiH");
           sender.RaiseLogMessage(LogMessageSeverity.Error, sb.ToString(),
             "ERROR_BAD_CONFIGURATION", "GetInstalledProducts()");
         }
@@ -1131,8 +1114,7 @@ namespace Siemens.Automation.Setup.Core.Msi.Interop
     /// http://msdn.microsoft.com/en-us/library/aa369955.aspx</remarks>
     public static string GetExtendedErrorInfo()
     {
-      IntPtr hLastError = IntPtr.Zero;
-      hLastError = MsiH.MsiGetLastErrorRecord();
+      IntPtr hLastError = MsiH.MsiGetLastErrorRecord();
       string buf = "";
       int size = 0;
 
