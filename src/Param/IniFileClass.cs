@@ -279,13 +279,13 @@ namespace Siemens.Automation.Setup.Core.Param
 		{
 			SetContext("ReadSectionValue()");
 
-			object convertedValue = defaultValue;
+			T convertedValue = defaultValue;
 			Type   enumType       = enumValue.GetType();
 			// The enum type name is the section and the member name is the key, e.g. member B of
 			// enum A reads key B in section [A].
-			string keyName        = enumType.Name; 
-			string sectionValue   = enumValue.ToString();
-			string strValue       = ReadValue(keyName, sectionValue);
+			string sectionName    = enumType.Name; 
+			string keyName        = enumValue.ToString();
+			string strValue       = ReadValue(sectionName, keyName);
 			string msgExtension = null;
 			
 			// A missing key gives a null string, and the conversion then decides whether
@@ -298,14 +298,14 @@ namespace Siemens.Automation.Setup.Core.Param
 			}
 			
 			RestoreContext();
-			return (T)convertedValue;
+			return convertedValue;
 		}
 
 		public T ReadSectionValue<T> (string section, string key, T defaultValue)
 		{
 			SetContext("ReadSectionValue()");
 
-			object convertedValue = defaultValue;
+			T convertedValue = defaultValue;
 			string     strValue       = ReadValue(section, key);
 			string msgExtension = null;
 			
@@ -318,7 +318,7 @@ namespace Siemens.Automation.Setup.Core.Param
 			
 			RestoreContext();
 			
-			return (T)convertedValue;
+			return convertedValue;
 		}
 		
 		#endregion Typed read value methods
@@ -360,8 +360,8 @@ namespace Siemens.Automation.Setup.Core.Param
 		
 		public List<string> ReadSection(object enumValue)
 		{
-			string  keyName = enumValue.GetType().Name;
-			return ReadSection(keyName);
+			string  sectionName = enumValue.GetType().Name;
+			return ReadSection(sectionName);
 		}
 		
 		#region Validation methods

@@ -41,12 +41,12 @@ namespace Siemens.Automation.Setup.Core.Param
                 // key literally named "Empty" exists.
                 foreach (OpFile.Definition.SetupRequests member in EnumClass.GetValues<OpFile.Definition.SetupRequests>())
                 {
-                    string val = member.FriendlyName;
+                    string key = member.FriendlyName;
                     // Keys absent from the source keep whatever value this file already had. A key
                     // that is present but empty overwrites that value with an empty string.
-                    if (section.ContainsKey(val))
+                    if (section.ContainsKey(key))
                     {
-                        this.WriteValue(member, section.GetValue<string>(val, string.Empty));
+                        this.WriteValue(member, section.GetValue<string>(key, string.Empty));
                     }
                 }
             }

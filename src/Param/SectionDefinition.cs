@@ -20,7 +20,7 @@ namespace Siemens.Automation.Setup.Core.Param
 
         #endregion
 
-        #region Initializae
+        #region Constructors
 
         /// <summary>
         /// Creates a new non-optional instance of <see cref="SectionDefinition" />

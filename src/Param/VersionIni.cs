@@ -125,10 +125,9 @@ namespace Siemens.Automation.Setup.Core.Param
         {
             get
             {
-                var section = Definition.Identification.ProductCode;
                 // A missing key falls back to the all-zero GUID string, so the result is never
                 // null, but it may be the empty GUID.
-                return new MsiGuid(this.ReadSectionValue<string>(section, Guid.Empty.ToString()));
+                return new MsiGuid(this.ReadSectionValue<string>(Definition.Identification.ProductCode, Guid.Empty.ToString()));
             }
         }
 
@@ -139,8 +138,7 @@ namespace Siemens.Automation.Setup.Core.Param
         {
             get
             {
-                var section = Definition.Identification.UpgradeCode;
-                return new MsiGuid(this.ReadSectionValue<string>(section, Guid.Empty.ToString()));
+                return new MsiGuid(this.ReadSectionValue<string>(Definition.Identification.UpgradeCode, Guid.Empty.ToString()));
             }
         }
 
@@ -151,8 +149,7 @@ namespace Siemens.Automation.Setup.Core.Param
         {
             get
             {
-                var section = Definition.Identification.PackageCode;
-                return new MsiGuid(this.ReadSectionValue<string>(section, Guid.Empty.ToString()));
+                return new MsiGuid(this.ReadSectionValue<string>(Definition.Identification.PackageCode, Guid.Empty.ToString()));
             }
         }
 
@@ -389,7 +386,7 @@ namespace Siemens.Automation.Setup.Core.Param
             /// DateGen => DAT_GEN
             /// </ol>
             /// <ol>
-            /// ProductLeadeId => PRODUCT_LEADER_ID
+            /// ProductLeaderId => PRODUCT_LEADER_ID
             /// </ol>
             /// <ol>
             /// CmOfficerId => CM_OFFICER_ID
@@ -419,7 +416,7 @@ namespace Siemens.Automation.Setup.Core.Param
                 /// </summary>
                 public static readonly VersionIni.Definition.ConfigurationManagement Empty = new VersionIni.Definition.ConfigurationManagement(0, "Empty");
                 public static readonly VersionIni.Definition.ConfigurationManagement DateGen = new VersionIni.Definition.ConfigurationManagement(1, "DAT_GEN");
-                public static readonly VersionIni.Definition.ConfigurationManagement ProductLeadeId = new VersionIni.Definition.ConfigurationManagement(2, "PRODUCT_LEADER_ID");
+                public static readonly VersionIni.Definition.ConfigurationManagement ProductLeaderId = new VersionIni.Definition.ConfigurationManagement(2, "PRODUCT_LEADER_ID");
                 public static readonly VersionIni.Definition.ConfigurationManagement CmOfficerId = new VersionIni.Definition.ConfigurationManagement(3, "CM_OFFICER_ID");
                 public static readonly VersionIni.Definition.ConfigurationManagement CmId = new VersionIni.Definition.ConfigurationManagement(4, "CM_ID");
                 public static readonly VersionIni.Definition.ConfigurationManagement ProductId = new VersionIni.Definition.ConfigurationManagement(5, "PRODUCT_ID");

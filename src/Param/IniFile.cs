@@ -49,8 +49,8 @@ namespace Siemens.Automation.Setup.Core.Param
 				// had when it was read.
 				using (StreamWriter sr = new StreamWriter(filePath, false, Encoding.Unicode))
 				{
-					List<string> Content = GetContent();
-					foreach (string line in Content)
+					List<string> content = GetContent();
+					foreach (string line in content)
 					{
 						sr.WriteLine(line);
 					}
