@@ -45,7 +45,7 @@ namespace Siemens.Automation.Setup.Core.Param
             // Tags outside the table are written as "unknown" instead of throwing.
             if ((0 <= v) && (v < s_Tags.Length))
             {
-                r = s_Tags[(int)tag];
+                r = s_Tags[v];
             }
             return r;                    
         }
@@ -198,7 +198,7 @@ namespace Siemens.Automation.Setup.Core.Param
                 // Prepare result
                 retVal = Path.Combine(m_LogPath, m_FileName);
 
-                // Make sure the directory is available fo future use
+                // Make sure the directory is available for future use
                 if (!Directory.Exists(m_LogPath))
                 {
                     Directory.CreateDirectory(m_LogPath);
@@ -273,9 +273,8 @@ namespace Siemens.Automation.Setup.Core.Param
         /// </summary>
         public void EndLog()
         {
-            Siemens.Automation.Setup.Core.Tools.LogFile log=Siemens.Automation.Setup.Core.Tools.LogFile.GetInstance();
-            CitamisEntry entry;            
-            entry=new CitamisEntry();
+            LogFile log=LogFile.GetInstance();
+            CitamisEntry entry=new CitamisEntry();
             entry.AddAttribute(FormatTag.Subject, m_InstallSzenario);
             entry.AddAttribute(FormatTag.Product, m_DisplayName);
             if (m_BundleVersion == null)
@@ -288,7 +287,7 @@ namespace Siemens.Automation.Setup.Core.Param
                 entry.AddAttribute(FormatTag.Release, m_BundleVersion.Complete);
                 entry.AddAttribute(FormatTag.Version, m_BundleVersion.TechnVersion);
             }
-            entry.AddAttribute(Citamis.FormatTag.Abort, m_InstallAborted?"Yes":"No");
+            entry.AddAttribute(FormatTag.Abort, m_InstallAborted?"Yes":"No");
 
             // The reboot tag is written only when a reboot is needed; when it is not, the tag is
             // left out rather than written as No.

@@ -84,11 +84,8 @@ namespace Siemens.Automation.Setup.Core.Param
         {
             // The output order is taken from the enum's numeric values, not from the order in
             // which attributes were added.
-            System.Collections.Generic.SortedList<int, Citamis.FormatTag> slist;
-            System.Text.StringBuilder sb;
-
-            slist = new SortedList<int, Citamis.FormatTag>();
-            sb = new System.Text.StringBuilder();
+            SortedList<int, Citamis.FormatTag> slist = new SortedList<int, Citamis.FormatTag>();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
             if (includeAllKnownAttributes)
             {
                 // With all known attributes, tags without a value are written as empty strings.

@@ -208,7 +208,7 @@ namespace Siemens.Automation.Setup.Core.Param
 		/// </summary>
 		public virtual  T GetValue<T> (string key, T defaultValue)
 		{
-			object result = defaultValue;
+			T result = defaultValue;
 
 			SetContext("GetValue()");
 
@@ -225,7 +225,7 @@ namespace Siemens.Automation.Setup.Core.Param
 			
 			RestoreContext();
 
-			return (T)result;
+			return result;
 		}
 		
 		public virtual bool ContainsKey (string key)
@@ -258,6 +258,6 @@ namespace Siemens.Automation.Setup.Core.Param
 			}
 		}
 
-		#endregion Value enuberating
+		#endregion Value enumerating
 	}
 }
