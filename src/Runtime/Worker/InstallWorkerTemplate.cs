@@ -1,4 +1,5 @@
 using System;
+using Siemens.Automation.Setup.Core.Msi.Interop;
 
 namespace Siemens.Automation.Setup.Core.Runtime.Worker
 {
@@ -89,18 +90,18 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
       {
         // Cancellation reports 1602. An exception from DoWorkInternal reports 1627 with the
         // exception attached.
-        args = new OperationCompletedEventArgs<int>(1602, null, true);
+        args = new OperationCompletedEventArgs<int>((int)MSIERROR.ERROR_INSTALL_USEREXIT, null, true);
       }
       else if (e.Error != null)
       {
-        args = new OperationCompletedEventArgs<int>(1627, e.Error, false);
+        args = new OperationCompletedEventArgs<int>((int)MSIERROR.ERROR_FUNCTION_FAILED, e.Error, false);
       }
       else
       {
 			// If 0 returned, then that also means success so in turn 
 			// 1627 will not be returned.
  
-			int returnValue = 1627; 
+			int returnValue = (int)MSIERROR.ERROR_FUNCTION_FAILED; 
 			// A null or unparsable result keeps 1627.
 			if (e.Result != null)
 			{
