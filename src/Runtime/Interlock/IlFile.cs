@@ -46,17 +46,17 @@ namespace Siemens.Automation.Setup.Core.Runtime.Interlock
             // against the current working directory at each call.
             get
             {
-                string n = string.Empty;
+                string fullPath = string.Empty;
                 if (!String.IsNullOrEmpty(m_FileName))
                 {
-                    n = m_FileName;
+                    fullPath = m_FileName;
                     if (!String.IsNullOrEmpty(m_Path))
                     {
-                        n = Path.Combine(m_Path, m_FileName);
+                        fullPath = Path.Combine(m_Path, m_FileName);
                     }
-                    n = Path.GetFullPath(n);
+                    fullPath = Path.GetFullPath(fullPath);
                 }
-                return n;
+                return fullPath;
             }
         }
         #endregion

@@ -188,14 +188,14 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         // which disturbs the file.exists check.
         // Example for spec parameter: 
         // "C:\Program Files\Siemens\Step7\bin\wpcom\WPCOM_64_V61_SL04.exe"
-        String myExePath = exePath.Trim(new char[]{'"'});
+        String unquotedExePath = exePath.Trim(new char[]{'"'});
         // Quotes are trimmed only for the existence checks, and psi.FileName gets exePath
         // unchanged. A relative path is checked against the current directory first, then against
         // workDir.
-        if (!System.IO.File.Exists(myExePath))
+        if (!System.IO.File.Exists(unquotedExePath))
         {
           if (String.IsNullOrEmpty(workDir) ||
-              !System.IO.File.Exists(System.IO.Path.Combine(workDir, myExePath)))
+              !System.IO.File.Exists(System.IO.Path.Combine(workDir, unquotedExePath)))
           {
             OnMessage("EXE file not found: " + exePath);
             return s_ExitCodeFileNotFound;
@@ -208,7 +208,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         if(String.IsNullOrEmpty(workDir))
         {
           // Without workDir, the program runs in its own directory.
-          workDir = Path.GetDirectoryName(myExePath);
+          workDir = Path.GetDirectoryName(unquotedExePath);
         }
         psi.WorkingDirectory = workDir;
         OnMessage("Working Directory is set to: " + workDir);

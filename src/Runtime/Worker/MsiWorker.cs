@@ -175,7 +175,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         /// <returns>Returnvalue of MsiInstallProduct(string,string)</returns>
         protected override object DoWorkInternal(object[] args)
         {
-            // obejcts to work on
+            // objects to work on
             var msiFile = args[0] as string;
             // Only the three values passed in by GetStartArguments are read; a null property
             // dictionary would throw in the loop below before any Installer state is changed.
@@ -269,8 +269,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
         /// </summary>
         protected virtual MSIERROR DoMsiAction(string msiFile, string msiCommandLine)
         {
-            MSIERROR res = (MSIERROR)MsiH.MsiInstallProduct(msiFile, msiCommandLine);
-            return res;
+            return (MSIERROR)MsiH.MsiInstallProduct(msiFile, msiCommandLine);
         }
 
         #endregion
@@ -294,11 +293,10 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                 return 0;
             }
             DialogResult res = DialogResult.None;
-            int[] res2;
+            int[] fields;
             // The top byte carries the message type and the lower 24 bits carry flags such as
             // button and icon, so the type must be masked before the switch.
-            INSTALLMESSAGE msgType = (INSTALLMESSAGE)(messageType & (uint)0xFF000000);
-            uint msgTypeIndex = (messageType & (uint)0x00FFFFFF);
+            INSTALLMESSAGE msgType = (INSTALLMESSAGE)(messageType & 0xFF000000);
             switch (msgType)
             {
 
@@ -352,32 +350,32 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                     break;
                 case INSTALLMESSAGE.INSTALLMESSAGE_PROGRESS:
                     {
-                        res2 = ParseProgressString(message);
-                        if (res2 != null)
+                        fields = ParseProgressString(message);
+                        if (fields != null)
                         {
-                            switch (res2[0])
+                            switch (fields[0])
                             {
                                 // Reset message: the direction field is 0 for forward, so progress
                                 // starts at 0 going forward and at the total going backward.
                                 case 0:
                                     //[messageType][status][ActionTotal][IsForwardDirection][IsScriptInProgress]
-                                    m_ProgressTotal = res2[1]; //2
-                                    m_IsForwardProgress = res2[2] == 0; //3
+                                    m_ProgressTotal = fields[1]; //2
+                                    m_IsForwardProgress = fields[2] == 0; //3
                                     m_Progress = m_IsForwardProgress ? 0 : m_ProgressTotal;
 
                                     OnProgress(null, m_Progress, m_ProgressTotal);
 
-                                    m_IsScriptInProgress = (res2[3] == 1); //4
+                                    m_IsScriptInProgress = (fields[3] == 1); //4
 
                                     break;
                                 // Action-info message: ACTIONDATA messages advance the bar by the
                                 // step only when the third field is 1; otherwise they leave
                                 // progress unchanged.
                                 case 1:
-                                    if (res2[2] == 1)
+                                    if (fields[2] == 1)
                                     {
                                         //[messageType][status][Step][IsUsingScriptTiming]
-                                        m_Step = m_IsForwardProgress ? res2[1] : (-1 * res2[1]);
+                                        m_Step = m_IsForwardProgress ? fields[1] : (-1 * fields[1]);
                                         m_EnableActionData = true;
                                     }
                                     else
@@ -392,7 +390,7 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                                     if (m_ProgressTotal != 0)
                                     {
                                         //[messageType][status][actionoffset]
-                                        m_Progress += m_IsForwardProgress ? res2[1] : (-1 * res2[1]);
+                                        m_Progress += m_IsForwardProgress ? fields[1] : (-1 * fields[1]);
                                         OnProgress(null, m_Progress, m_ProgressTotal);
                                     } break;
                                 case 3:
@@ -415,14 +413,14 @@ namespace Siemens.Automation.Setup.Core.Runtime.Worker
                 case INSTALLMESSAGE.INSTALLMESSAGE_COMMONDATA:
                     // Only the language id is stored; the native language id is logged as a
                     // warning and the UI language id is ignored.
-                    res2 = ParseCommonDataString(message);
-                    if (res2 != null)
+                    fields = ParseCommonDataString(message);
+                    if (fields != null)
                     {
-                        switch (res2[0])
+                        switch (fields[0])
                         {
                             case 0:
                                 // Langid
-                                m_LangId = res2[1];
+                                m_LangId = fields[1];
                                 break;
                             case 1:
                                 // NativeLangId
