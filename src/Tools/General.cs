@@ -65,7 +65,7 @@ namespace Siemens.Automation.Setup.Core.Tools
         public static List<string> GetRunningProcessFiles(RunningProcessInfoFlags flags)
         {
             List<string> result = new List<string>();
-            foreach (RunningProcess process in RunningProcess.GetRunningProceses())
+            foreach (RunningProcess process in RunningProcess.GetRunningProcesses())
             {
                 if ((flags & RunningProcessInfoFlags.ProcessName) != 0)
                     AddName(result, process.ProcessName);

@@ -17,7 +17,7 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// The LUID has to come first and Attributes second; with Pack = 1 the structure is 12
         /// bytes and reordering breaks marshalling.
         /// </summary>
-        public LUID pLuid;
+        public LUID Luid;
         public Int32 Attributes;
     }
 }

@@ -233,12 +233,12 @@ namespace Siemens.Automation.Setup.Core.Tools
 
             // The view flags are ORed into the access mask below. For example, KEY_READ (0x20019)
             // combined with KEY_WOW64_64KEY (0x0100) gives 0x20119.
-            int winRetVal = KEY_READ;
+            int access = KEY_READ;
             if ( pWriteable )
-                winRetVal = KEY_WRITE | KEY_READ;
+                access = KEY_WRITE | KEY_READ;
 
             IntPtr result;
-            int retCode = RegOpenKeyEx( GetRegistryKeyHandle( pParentKey ), pSubKeyName, 0, winRetVal | (int)pOptions, out result );
+            int retCode = RegOpenKeyEx( GetRegistryKeyHandle( pParentKey ), pSubKeyName, 0, access | (int)pOptions, out result );
 
             // A missing key is a normal outcome for the callers and is reported as null, not as an
             // exception.
@@ -256,8 +256,7 @@ namespace Siemens.Automation.Setup.Core.Tools
             }
 
             // Wrap native handle (hResult) in RegistryKey as safetly handle and return.
-            RegistryKey returnValue = PointerToRegistryKey( result, pWriteable, true, pParentKey.Name + "\\" + pSubKeyName, pOptions );
-            return returnValue;
+            return PointerToRegistryKey( result, pWriteable, true, pParentKey.Name + "\\" + pSubKeyName, pOptions );
         }
 
         /// <summary>
@@ -274,18 +273,17 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// <summary>
         /// Given a registry key, it return its handle
         /// </summary>
-        /// <param name="pRegisteryKey"></param>
+        /// <param name="pRegistryKey"></param>
         /// <returns></returns>
-        private static IntPtr GetRegistryKeyHandle( RegistryKey pRegisteryKey )
+        private static IntPtr GetRegistryKeyHandle( RegistryKey pRegistryKey )
         {
             // Reads the private hkey field of RegistryKey. This relies on the .NET Framework's
             // internal field name; if that field is missing, this throws.
             Type t = System.Type.GetType( "Microsoft.Win32.RegistryKey" );
             System.Reflection.FieldInfo fi = t.GetField( "hkey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic );
-            System.Runtime.InteropServices.SafeHandle h = (System.Runtime.InteropServices.SafeHandle)fi.GetValue( pRegisteryKey );
+            System.Runtime.InteropServices.SafeHandle h = (System.Runtime.InteropServices.SafeHandle)fi.GetValue( pRegistryKey );
             // The handle is returned without adding a reference, so it is valid only while
-            // pRegisteryKey stays open.
-            IntPtr p = h.DangerousGetHandle();
+            // pRegistryKey stays open.
             return h.DangerousGetHandle();
         }
 
@@ -316,8 +314,6 @@ namespace Siemens.Automation.Setup.Core.Tools
             // actually have to operate on _SafeRegistryHandle's base class, CriticalHandle, which 
             // _SafeRegistryHandle derives from.
             Type safeRegistryHandleType = typeof( Microsoft.Win32.SafeHandles.SafeHandleZeroOrMinusOneIsInvalid ).Assembly.GetType( "Microsoft.Win32.SafeHandles.SafeRegistryHandle" );
-            Type[] safeRegistryHandleConstructorTypes = new Type[] {
-                typeof( IntPtr ), typeof(bool) };
             // The SafeRegistryHandle(IntPtr, bool) constructor is looked up first as non-public
             // and then as public, because its visibility depends on the framework version.
             System.Reflection.ConstructorInfo safeRegistryHandleConstructor = safeRegistryHandleType.GetConstructor( privateConstructors, null,
@@ -345,9 +341,9 @@ namespace Siemens.Automation.Setup.Core.Tools
             // RegistryView uses the same numbers (0x100, 0x200).
             if ( registryKeyConstructor == null )
             {
-                Type registryKeyType2 = typeof( Microsoft.Win32.SafeHandles.SafeHandleZeroOrMinusOneIsInvalid ).Assembly.GetType( "Microsoft.Win32.RegistryView" );
+                Type registryViewType = typeof( Microsoft.Win32.SafeHandles.SafeHandleZeroOrMinusOneIsInvalid ).Assembly.GetType( "Microsoft.Win32.RegistryView" );
                 registryKeyConstructorTypes = new Type[] { safeRegistryHandleType,
-                typeof(bool), registryKeyType2 };
+                typeof(bool), registryViewType };
                 registryKeyConstructor = registryKeyType.GetConstructor( privateConstructors, null,
                     registryKeyConstructorTypes, null );
 
@@ -645,11 +641,9 @@ namespace Siemens.Automation.Setup.Core.Tools
 
         public static RegistryKey GetKey( string registryPath )
         {
-            RegistryKey key = null;
             RegistryKey root = GetRoot( registryPath );
             string relativePath = GetRelativePath( registryPath );
-            key = GetKey( root, relativePath );
-            return key;
+            return GetKey( root, relativePath );
         }
 
         public static RegistryKey GetKey( MsiRootKey rootKey, string keyName )
@@ -761,13 +755,13 @@ namespace Siemens.Automation.Setup.Core.Tools
 
         public static bool WriteValue( string registryPath, string value )
         {
-            return WriteValue( registryPath, (object)value, RegistryValueKind.String );
+            return WriteValue( registryPath, value, RegistryValueKind.String );
         }
 
         public static bool WriteValue( string keyPath, string valueName, int value )
         {
             // The value is stored as REG_DWORD.
-            return WriteValue( string.Format( "{0}\\{1}", keyPath, valueName ), (object)value, RegistryValueKind.DWord );
+            return WriteValue( string.Format( "{0}\\{1}", keyPath, valueName ), value, RegistryValueKind.DWord );
         }
 
         public static bool WriteValue( string keyPath, string valueName, byte[] value )
@@ -777,7 +771,7 @@ namespace Siemens.Automation.Setup.Core.Tools
 
         public static bool WriteValue( string registryPath, byte[] value )
         {
-            return WriteValue( registryPath, (object)value, RegistryValueKind.Binary );
+            return WriteValue( registryPath, value, RegistryValueKind.Binary );
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Siemens.Automation.Setup.Core.Tools
             // The list is emptied before re-reading, so entries for processes that have exited do
             // not remain.
             Clear();
-            List<RunningProcess> processList = RunningProcess.GetRunningProceses();
+            List<RunningProcess> processList = RunningProcess.GetRunningProcesses();
             foreach (RunningProcess proc in processList)
             {
                 Add(proc);
@@ -108,8 +108,7 @@ namespace Siemens.Automation.Setup.Core.Tools
             get
             {
                 // Null is formatted as an empty string, so FullPath never returns null.
-                string returnfullpath = string.Format("{0}", this.m_MainModulePath);
-                return returnfullpath;
+                return string.Format("{0}", this.m_MainModulePath);
             }
         }
 
@@ -160,14 +159,14 @@ namespace Siemens.Automation.Setup.Core.Tools
         /// <see cref="System.Diagnostics.Process"/>
         /// </summary>
         /// <returns></returns>
-        public static List<RunningProcess> GetRunningProceses()
+        public static List<RunningProcess> GetRunningProcesses()
         {
             #region Setup declaration
 
-            List<RunningProcess> resutlList = new List<RunningProcess>();
+            List<RunningProcess> resultList = new List<RunningProcess>();
 
             // use the log wrapper         
-            MessageSender tp2 = new MessageSender("GetRunningProcessFiles()");
+            MessageSender logSender = new MessageSender("GetRunningProcessFiles()");
 
             #endregion
 
@@ -202,7 +201,7 @@ namespace Siemens.Automation.Setup.Core.Tools
                     }
                     catch (Exception ex)
                     {
-                        tp2.RaiseLogMessage(LogMessageSeverity.Debug, "Getting of the main window title of the process: '" + proc.ProcessName + "' failed. Details: " + ex.Message);
+                        logSender.RaiseLogMessage(LogMessageSeverity.Debug, "Getting of the main window title of the process: '" + proc.ProcessName + "' failed. Details: " + ex.Message);
                     }
 
                     #region Query the process executable location in the file system
@@ -221,7 +220,7 @@ namespace Siemens.Automation.Setup.Core.Tools
                         }
                         catch (Exception ex)
                         {
-                            tp2.RaiseLogMessage(LogMessageSeverity.Debug, "Could not get the main module's path: '" + proc.ProcessName + "'. Details: " + ex.Message);
+                            logSender.RaiseLogMessage(LogMessageSeverity.Debug, "Could not get the main module's path: '" + proc.ProcessName + "'. Details: " + ex.Message);
                         }
                     }
 
@@ -232,7 +231,7 @@ namespace Siemens.Automation.Setup.Core.Tools
                     #region Add process to resulting list
 
                     RunningProcess newListEntry = new RunningProcess(processId, processName, windowTitle, mainmodulename, fullpath);
-                    resutlList.Add(newListEntry);
+                    resultList.Add(newListEntry);
                     proc.Dispose();
 
                     #endregion
@@ -240,10 +239,10 @@ namespace Siemens.Automation.Setup.Core.Tools
             }
             catch (Exception ex)
             {
-                tp2.RaiseLogMessage(LogMessageSeverity.Info2, ex);
+                logSender.RaiseLogMessage(LogMessageSeverity.Info2, ex);
             }
 
-            return resutlList;
+            return resultList;
         }
 
         private static string GetExecutablePath(Process process)

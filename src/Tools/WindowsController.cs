@@ -159,7 +159,7 @@ namespace Siemens.Automation.Setup.Core.Tools
       TOKEN_PRIVILEGES previousTokenPriv = new TOKEN_PRIVILEGES();
       // PrivilegeCount is still 0 here, so this starts as 4 + 12 * 0 = 4. AdjustTokenPrivileges
       // overwrites it with the number of bytes written to previousTokenPriv.
-      Int32 returnLength = (4 + (12 * (Int32)currentTokenPriv.PrivilegeCount));
+      Int32 returnLength = (4 + (12 * currentTokenPriv.PrivilegeCount));
 
       // TOKEN_QUERY is needed besides TOKEN_ADJUST_PRIVILEGES because AdjustTokenPrivileges is
       // asked to return the previous state.
@@ -182,7 +182,7 @@ namespace Siemens.Automation.Setup.Core.Tools
       // Set the new privilege state
       currentTokenPriv.PrivilegeCount = 1;
       currentTokenPriv.Privileges.Attributes = SE_PRIVILEGE_ENABLED;
-      currentTokenPriv.Privileges.pLuid = luid;
+      currentTokenPriv.Privileges.Luid = luid;
 
 
       // BufferLength is the size of previousTokenPriv: 4 bytes for the count plus 12 per LUID and
@@ -192,7 +192,7 @@ namespace Siemens.Automation.Setup.Core.Tools
             0,
             ref currentTokenPriv,
             // recompute number of bytes used
-            4 + 12 * (Int32)currentTokenPriv.PrivilegeCount,
+            4 + 12 * currentTokenPriv.PrivilegeCount,
             ref previousTokenPriv,
             ref returnLength) == 0)
       {
@@ -218,8 +218,8 @@ namespace Siemens.Automation.Setup.Core.Tools
       // SetSuspendState, like ExitWindowsEx, needs SeShutdownPrivilege enabled.
       EnableToken("SeShutdownPrivilege");
       // The third argument 0 leaves wake events enabled.
-      if (SetSuspendState(Convert.ToInt32(hibernate ? 1 : 0),
-                      Convert.ToInt32(force ? 1 : 0), 0) == 0)
+      if (SetSuspendState(hibernate ? 1 : 0,
+                      force ? 1 : 0, 0) == 0)
         throw new PrivilegeException(FormatError(
           Marshal.GetLastWin32Error()));
     }

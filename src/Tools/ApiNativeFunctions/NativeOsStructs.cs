@@ -118,7 +118,7 @@ namespace Siemens.Automation.Setup.Core.Tools.ApiNativeFunctions
     /// The 16-bit suite mask of OSVERSIONINFOEX; its flags are not read here.
     /// </summary>
     [System.Flags]
-    public enum SuitMask : ushort
+    public enum SuiteMask : ushort
     {
     }
 

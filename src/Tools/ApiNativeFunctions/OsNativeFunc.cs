@@ -76,14 +76,14 @@ namespace Siemens.Automation.Setup.Core.Tools.ApiNativeFunctions
       public string CSDVersion;
       public short ServicePackMajor;
       public short ServicePackMinor;
-      public SuitMask SuiteMask;
+      public SuiteMask SuiteMask;
       public ProductType ProductType;
       public byte Reserved;
 
       public OSVERSIONINFOEX()
       {
         // GetVersionEx reads this size to tell which structure it was given, so it is set before
-        // every call. It is right only while SuitMask and ProductType keep the native 16-bit and
+        // every call. It is right only while SuiteMask and ProductType keep the native 16-bit and
         // 8-bit sizes.
         OSVersionInfoSize = Marshal.SizeOf(this);
       }         
